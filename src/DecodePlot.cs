@@ -739,7 +739,7 @@ namespace ScottPlot.Plottable
         {
             // Bytes are joined with spaces. Control codes 0–32 and 127 are shown as mnemonics, and
             // printable bytes 33–126 as their characters.
-            return string.Join(' ', data.Select<byte, string>(x =>
+            return string.Join(" ", data.Select<byte, string>(x =>
               {
 
                   switch((int)x)

@@ -1,6 +1,3 @@
-using ScottPlot.Plottable.InteractionEvents.DataObject;
-using ScottPlot.UserControls;
-
 namespace ScottPlot.Plottable
 {
 	public class HTIndicationArea : IndicationArea

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using Clipper2Lib;
 using ScottPlot.Drawing;
-using ScottPlot.Styles;
 
 namespace ScottPlot.Plottable
 {
@@ -345,7 +344,7 @@ namespace ScottPlot.Plottable
                 Polygons.Clear();
                 // Clipper rounds the float points to integer paths here, so fractional coordinates
                 // are dropped in Polygons and in hit tests.
-                _Paths64 = Clipper.Union(_Points, FillRule.NonZero);
+                _Paths64 = Clipper.Union(new Paths64 { new Path64(_Points.ConvertAll(p => new Point64(p.X, p.Y))) }, FillRule.NonZero);
                 _Paths64.ForEach(path => {
                 List<PointF> borderlist = new();
                 path.ForEach(p => borderlist.Add(new((float)p.X, (float)p.Y)));

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using ScottPlot.Styles;
-using static ScottPlot.Plottable.FillErrorPlot;
 
 namespace ScottPlot.Plottable
 {
