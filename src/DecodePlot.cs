@@ -630,11 +630,11 @@ namespace ScottPlot.Plottable
                 }
                 else
                 {
-                    effect = 7;
+                    effect = 8;
                 }
-                if (effect == 0) effect = 7;
-                // The mask keeps effect + 1 low bits, while PadLeft pads to effect digits.
-                var b = (byte)(newdata[i] & (byte)(Math.Pow(2, effect + 1) - 1));
+                if (effect == 0) effect = 8;
+                // The mask keeps effect low bits, and PadLeft pads to effect digits.
+                var b = (byte)(newdata[i] & (byte)(Math.Pow(2, effect) - 1));
 
                 str += System.Convert.ToString(b, 2).PadLeft(effect, '0');
 
@@ -673,10 +673,10 @@ namespace ScottPlot.Plottable
                 }
                 else
                 {
-                    effect = 7;
+                    effect = 8;
                 }
-                if (effect == 0) effect = 7;
-                var b = (byte)(newdata[i] & (byte)(Math.Pow(2, effect + 1) - 1));
+                if (effect == 0) effect = 8;
+                var b = (byte)(newdata[i] & (byte)(Math.Pow(2, effect) - 1));
 
                 // Each byte is shifted in by effect bits before being combined with OR. Large bit
                 // counts overflow the 64-bit value and lose high bits without any error.
@@ -719,10 +719,10 @@ namespace ScottPlot.Plottable
                 }
                 else
                 {
-                    effect = 7;
+                    effect = 8;
                 }
-                if (effect == 0) effect = 7;
-                var b = (byte)(newdata[i] & (byte)(Math.Pow(2, effect + 1) - 1));
+                if (effect == 0) effect = 8;
+                var b = (byte)(newdata[i] & (byte)(Math.Pow(2, effect) - 1));
 
                 // Each byte is written as two hex digits after masking, and the result is
                 // uppercased with an "h" suffix.
@@ -749,7 +749,7 @@ namespace ScottPlot.Plottable
                         case (2):return "STX";
                         case (3): return "ETX";
                         case (4): return "EOT";
-                        case (5):return "EBQ";
+                        case (5):return "ENQ";
                         case (6): return "ACK";
                         case (7): return "BEL";
                         case (8): return "BS";

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using ScottPlot.Plottable;
 using Xunit;
 
@@ -34,6 +35,21 @@ namespace Plottables.Tests
             bool textAboveLine = Enumerable.Range((int)dims.GetPixelX(40), (int)(dims.GetPixelX(60) - dims.GetPixelX(40)))
                 .Any(x => Figure.HasColor(bmp, x, lineY - 5, decode.LineColor, 0));
             Assert.True(textAboveLine);
+        }
+
+        [Fact]
+        public void FormatsOnlyTheBitsEachByteContributes()
+        {
+            var decode = new DecodePlot(null);
+            MethodInfo format = typeof(DecodePlot).GetMethod("GetHexagonDecodeDataString", BindingFlags.NonPublic | BindingFlags.Instance);
+            string Format(DecodePlot.DisPlayFormat displayFormat, uint bitCount, params byte[] data)
+                => (string)format.Invoke(decode, new object[] { new DecodePlot.HexagonDecodeData { DisPlayFormat = displayFormat, BitCount = bitCount, Data = data } });
+
+            Assert.Equal("00000101b", Format(DecodePlot.DisPlayFormat.Bin, 8, 0x05));
+            Assert.Equal("1111b", Format(DecodePlot.DisPlayFormat.Bin, 4, 0x1F));
+            Assert.Equal("256", Format(DecodePlot.DisPlayFormat.Dec, 16, 0x01, 0x00));
+            Assert.Equal("0FFFh", Format(DecodePlot.DisPlayFormat.Hex, 12, 0x1F, 0xFF));
+            Assert.Equal("ENQ A", Format(DecodePlot.DisPlayFormat.ASCII, 8, 5, 65));
         }
     }
 }
