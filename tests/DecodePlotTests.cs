@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
+using ScottPlot;
 using ScottPlot.Plottable;
 using Xunit;
 
@@ -35,6 +36,29 @@ namespace Plottables.Tests
             bool textAboveLine = Enumerable.Range((int)dims.GetPixelX(40), (int)(dims.GetPixelX(60) - dims.GetPixelX(40)))
                 .Any(x => Figure.HasColor(bmp, x, lineY - 5, decode.LineColor, 0));
             Assert.True(textAboveLine);
+        }
+
+        [Fact]
+        public void AClickOnABoxShowsItsCalloutAndAClickOnEmptyPlotClearsIt()
+        {
+            PlotHost host = Figure.Host();
+            PlotDimensions dims = host.Dimensions;
+            var box = new DecodePlot.HexagonDecodeData { XStart = 20, XLenght = 40, Data = new byte[] { 0x41 } };
+            var decode = new DecodePlot(new DecodePlot.BaseDecodeData[] { box }) { LineColor = Color.Red };
+            host.Plottables.Add(decode);
+            DecodePlot.BaseDecodeData clicked = null;
+            decode.DecodeDataClick += (sender, data) => clicked = data;
+            // The callout sits 10 pixels above the box and is filled with the box's BackColor.
+            float calloutY = dims.GetPixelY(0) - decode.Height / 2 - 12;
+            box.BackColor = Color.Yellow;
+            Assert.False(Figure.HasColor(host.Render(), dims.GetPixelX(40), calloutY, Color.Yellow));
+
+            host.MouseDown(dims.GetPixelX(40), dims.GetPixelY(0));
+            Assert.Same(box, clicked);
+            Assert.True(Figure.HasColor(host.Render(), dims.GetPixelX(40), calloutY, Color.Yellow));
+
+            host.MouseDown(dims.GetPixelX(80), dims.GetPixelY(30));
+            Assert.False(Figure.HasColor(host.Render(), dims.GetPixelX(40), calloutY, Color.Yellow));
         }
 
         [Fact]

@@ -10,7 +10,32 @@ namespace Plottables.Tests
     /// </summary>
     internal static class Figure
     {
-        public static PlotDimensions Dims() => new PlotDimensions(300, new RectangleF(40, 20, 340, 250), new AxisLimits(0, 100, -50, 50));
+        public static PlotHost Host() => new PlotHost(400, 300, new AxisLimits(0, 100, -50, 50));
+
+        public static PlotDimensions Dims() => Host().Dimensions;
+
+        /// <summary>
+        /// Press, move and release, in figure pixels.
+        /// </summary>
+        public static void Drag(PlotHost host, double fromX, double fromY, double toX, double toY)
+        {
+            host.MouseDown((float)fromX, (float)fromY);
+            host.MouseMove((float)toX, (float)toY);
+            host.MouseUp((float)toX, (float)toY);
+        }
+
+        public static bool HasColorIn(Bitmap bmp, Rectangle region, Color color)
+        {
+            for (int x = region.Left; x < region.Right; x++)
+            {
+                for (int y = region.Top; y < region.Bottom; y++)
+                {
+                    if (HasColor(bmp, x, y, color, 0))
+                        return true;
+                }
+            }
+            return false;
+        }
 
         public static Bitmap Render(IPlottable plottable, PlotDimensions dims)
         {

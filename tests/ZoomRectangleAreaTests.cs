@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Drawing;
 using EventBus;
+using ScottPlot;
 using ScottPlot.Plottable;
-using ScottPlot.Renderable;
 using Xunit;
 
 namespace Plottables.Tests
@@ -11,10 +13,8 @@ namespace Plottables.Tests
         [Fact]
         public void ValidateDataLogsANaNPositionThroughTheEventBus()
         {
-            var dims = Figure.Dims();
-            var x = new AxisDimensions { FigureSizePx = 400, DataOffsetPx = 40, DataSizePx = 340, Min = 0, Max = 100 };
-            var y = new AxisDimensions { FigureSizePx = 300, DataOffsetPx = 20, DataSizePx = 250, Min = -50, Max = 50, IsInverted = true };
-            var area = new ZoomRectangleArea(dims, x, y);
+            PlotHost host = Figure.Host();
+            var area = new ZoomRectangleArea(host.Dimensions, host.XAxis, host.YAxis);
             var messages = new List<string>();
             EventBroker.Instance.GetEvent<LogEventArgs>().Subscribe((sender, args) => messages.Add(args.Message));
 
@@ -23,6 +23,72 @@ namespace Plottables.Tests
 
             Assert.False(area.ValidateData());
             Assert.Contains("position3 must be a valid number", messages);
+        }
+
+        [Fact]
+        public void SetAreaBoundaryAndSetAreaCenterPlaceItByUnits()
+        {
+            PlotHost host = Figure.Host();
+            var area = new ZoomRectangleArea(host.Dimensions, host.XAxis, host.YAxis);
+
+            area.SetAreaBoundary(host.Dimensions, host.XAxis, host.YAxis, 20, 60, -10, 30);
+            AssertArea(area, 20, 60, -10, 30);
+
+            area.SetAreaCenter(host.Dimensions, host.XAxis, host.YAxis, 50, 0);
+            AssertArea(area, 30, 70, -20, 20);
+        }
+
+        [Fact]
+        public void ABodyDragMovesItAndAnEdgeDragResizesIt()
+        {
+            PlotHost host = Figure.Host();
+            var area = new ZoomRectangleArea(host.Dimensions, host.XAxis, host.YAxis) { IsVisible = true };
+            host.Plottables.Add(area);
+            area.SetAreaBoundary(host.Dimensions, host.XAxis, host.YAxis, 30, 70, -20, 20);
+            PlotDimensions dims = host.Dimensions;
+
+            Figure.Drag(host, dims.GetPixelX(50), dims.GetPixelY(0), dims.GetPixelX(60), dims.GetPixelY(0));
+            AssertArea(area, 40, 80, -20, 20);
+
+            Figure.Drag(host, dims.GetPixelX(80) - 2, dims.GetPixelY(0), dims.GetPixelX(90) - 2, dims.GetPixelY(0));
+            AssertArea(area, 40, 90, -20, 20);
+        }
+
+        [Fact]
+        public void ZoomAreaIsCenteredByUnitsAndDrawsItsBracketsOnlyWhenFocused()
+        {
+            PlotHost host = Figure.Host();
+            var area = new CallerZoomArea(host) { Color = Color.Yellow };
+            host.Plottables.Add(area);
+
+            area.SetAreaCenter(host.Dimensions, host.XAxis, host.YAxis, 70, 0);
+            var (x1, x2, _, _) = area.GetAreaValue(host.XAxis, host.YAxis);
+            Assert.Equal(70, (x1 + x2) / 2, 0.5);
+
+            float bracketX = host.Dimensions.GetPixelX(x1) + 1;
+            float middleY = host.Dimensions.GetPixelY(0);
+            Assert.False(Figure.HasColor(host.Render(), bracketX, middleY, Color.Yellow));
+            area.IsFocused = true;
+            Assert.True(Figure.HasColor(host.Render(), bracketX, middleY, Color.Yellow));
+        }
+
+        private static void AssertArea(ZoomRectangleArea area, double xMin, double xMax, double yMin, double yMax)
+        {
+            var (x1, x2, y1, y2) = area.GetAreaValue();
+            Assert.Equal(xMin, x1, 0.5);
+            Assert.Equal(xMax, x2, 0.5);
+            Assert.Equal(yMin, Math.Min(y1, y2), 0.5);
+            Assert.Equal(yMax, Math.Max(y1, y2), 0.5);
+        }
+
+        /// <summary>
+        /// ZoomArea is abstract; this stands for the caller that derives from it.
+        /// </summary>
+        private class CallerZoomArea : ZoomArea
+        {
+            public CallerZoomArea(PlotHost host) : base(host.Dimensions, host.XAxis, host.YAxis)
+            {
+            }
         }
     }
 }
