@@ -19,11 +19,7 @@ namespace ScottPlot
         public int Width { get; }
         public int Height { get; }
 
-        /// <summary>
-        /// The data area leaves room for axes on the left and bottom.
-        /// </summary>
-        public RectangleF DataArea { get; }
-        public PlotDimensions Dimensions { get; private set; }
+        public PlotDimensions Dimensions { get; }
         public AxisDimensions XAxis { get; } = new AxisDimensions();
         public AxisDimensions YAxis { get; } = new AxisDimensions { IsInverted = true };
 
@@ -31,24 +27,16 @@ namespace ScottPlot
         /// Drawn in order, so a later plottable is on top of an earlier one and is grabbed first.
         /// </summary>
         public List<IPlottable> Plottables { get; } = new List<IPlottable>();
-        public Color Background { get; set; } = Color.Black;
 
         public PlotHost(int width, int height, AxisLimits limits)
         {
             Width = width;
             Height = height;
-            DataArea = new RectangleF(40, 20, width - 60, height - 50);
-            SetAxisLimits(limits);
-        }
-
-        /// <summary>
-        /// The axes are updated in place, so plottables that hold them follow the new limits.
-        /// </summary>
-        public void SetAxisLimits(AxisLimits limits)
-        {
-            Dimensions = new PlotDimensions(Height, DataArea, limits);
-            SetAxis(XAxis, Width, DataArea.X, DataArea.Width, limits.XMin, limits.XMax);
-            SetAxis(YAxis, Height, DataArea.Y, DataArea.Height, limits.YMin, limits.YMax);
+            // The data area leaves room for axes on the left and bottom.
+            var dataArea = new RectangleF(40, 20, width - 60, height - 50);
+            Dimensions = new PlotDimensions(height, dataArea, limits);
+            SetAxis(XAxis, width, dataArea.X, dataArea.Width, limits.XMin, limits.XMax);
+            SetAxis(YAxis, height, dataArea.Y, dataArea.Height, limits.YMin, limits.YMax);
         }
 
         private static void SetAxis(AxisDimensions axis, float figureSize, float dataOffset, float dataSize, double min, double max)
@@ -67,7 +55,7 @@ namespace ScottPlot
             var bmp = new Bitmap(Width, Height);
             using (Graphics gfx = Graphics.FromImage(bmp))
             {
-                gfx.Clear(Background);
+                gfx.Clear(Color.Black);
                 foreach (IPlottable plottable in Plottables.ToList())
                 {
                     if (plottable.IsVisible && plottable.ValidateData())
