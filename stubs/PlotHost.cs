@@ -32,8 +32,8 @@ namespace ScottPlot
         {
             Width = width;
             Height = height;
-            // The data area leaves room for axes on the left and bottom.
-            var dataArea = new RectangleF(40, 20, width - 60, height - 50);
+            // The data area fills the figure, as on an oscilloscope screen.
+            var dataArea = new RectangleF(0, 0, width, height);
             Dimensions = new PlotDimensions(height, dataArea, limits);
             SetAxis(XAxis, width, dataArea.X, dataArea.Width, limits.XMin, limits.XMax);
             SetAxis(YAxis, height, dataArea.Y, dataArea.Height, limits.YMin, limits.YMax);

@@ -29,6 +29,22 @@ namespace Plottables.Tests
         }
 
         [Fact]
+        public void APressOnAHandleRaisesMouseDown()
+        {
+            PlotHost host = Figure.Host();
+            PlotDimensions dims = host.Dimensions;
+            var cursor = new CursorPlot(dims, false) { LinePositions = (30, 70, new double[] { 0, 0 }, new double[] { 0, 0 }) };
+            host.Plottables.Add(cursor);
+            int pressed = 0;
+            cursor.MouseDown += (sender, args) => pressed++;
+
+            // Handle A is 24 pixels square at the top of the data area, centred on line A.
+            host.MouseDown(dims.GetPixelX(30), dims.DataOffsetY + 12);
+
+            Assert.Equal(1, pressed);
+        }
+
+        [Fact]
         public void LockModeKeepsBAtLeastTheGapFromTheLimitOnASide()
         {
             PlotHost host = Figure.Host();

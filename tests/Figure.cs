@@ -6,7 +6,7 @@ using ScottPlot.Plottable;
 namespace Plottables.Tests
 {
     /// <summary>
-    /// A 400 by 300 figure whose data area shows X from 0 to 100 and Y from -50 to 50.
+    /// A 400 by 300 figure, all data area, showing X from 0 to 100 and Y from -50 to 50.
     /// </summary>
     internal static class Figure
     {

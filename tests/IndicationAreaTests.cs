@@ -44,8 +44,8 @@ namespace Plottables.Tests
             int arrowTop = (int)Math.Min(arrow.Y1, arrow.Y2);
             Assert.True(Figure.HasColorIn(bmp, new Rectangle((int)dims.DataOffsetX + 25, arrowTop, 60, 25), Color.Yellow));
             int triangleLeft = (int)Math.Min(triangle.Y1, triangle.Y2);
-            Assert.True(Figure.HasColorIn(bmp, new Rectangle(triangleLeft + 25, (int)dims.DataOffsetY - 5, 60, 35), Color.Cyan));
-            Assert.False(Figure.HasColorIn(bmp, new Rectangle(triangleLeft - 60, (int)dims.DataOffsetY - 5, 55, 35), Color.Cyan));
+            Assert.True(Figure.HasColorIn(bmp, new Rectangle(triangleLeft + 25, (int)dims.DataOffsetY, 60, 30), Color.Cyan));
+            Assert.False(Figure.HasColorIn(bmp, new Rectangle(triangleLeft - 60, (int)dims.DataOffsetY, 55, 30), Color.Cyan));
         }
 
         private static void DragAlong(PlotHost host, bool horizontal, double fixedAxis, double from, double to)

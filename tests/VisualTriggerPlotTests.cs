@@ -34,10 +34,23 @@ namespace Plottables.Tests
             float centerX = dims.GetPixelX(before.Average(p => p.X));
             float centerY = dims.GetPixelY(before.Average(p => p.Y));
 
-            Figure.Drag(host, centerX, centerY, centerX + 34, centerY);
+            Figure.Drag(host, centerX, centerY, centerX + (float)(1000 * dims.PxPerUnitX), centerY);
 
             List<PointF> after = region.Polygons.Single();
             Assert.All(before, p => Assert.Contains(after, q => Near(q, new PointF(p.X + 1000, p.Y))));
+        }
+
+        [Fact]
+        public void ABodyDraggedPastTheRightEdgeStopsAtIt()
+        {
+            var (host, trigger) = MakeTrigger();
+            PolygonConfig region = trigger[0];
+            region.PolygonShape = PolygonShapes.Rectangle;
+            PlotDimensions dims = host.Dimensions;
+
+            Figure.Drag(host, dims.GetPixelX(5000), dims.GetPixelY(0), host.Width + 50, dims.GetPixelY(0));
+
+            Assert.Equal(dims.XMax, region.Polygons.Single().Average(p => p.X), 2);
         }
 
         [Fact]
@@ -48,7 +61,7 @@ namespace Plottables.Tests
             region.PolygonShape = PolygonShapes.Rectangle;
             PlotDimensions dims = host.Dimensions;
 
-            Figure.Drag(host, dims.GetPixelX(6000), dims.GetPixelY(1000), dims.GetPixelX(6000) + 34, dims.GetPixelY(1000) - 25);
+            Figure.Drag(host, dims.GetPixelX(6000), dims.GetPixelY(1000), dims.GetPixelX(7000), dims.GetPixelY(2000));
 
             List<PointF> points = region.Polygons.Single();
             Assert.Equal(4, points.Count);
@@ -64,7 +77,7 @@ namespace Plottables.Tests
             region.PolygonShape = PolygonShapes.Rectangle;
             List<PointF> original = region.Polygons.Single();
             PlotDimensions dims = host.Dimensions;
-            Figure.Drag(host, dims.GetPixelX(5000), dims.GetPixelY(0), dims.GetPixelX(5000) + 34, dims.GetPixelY(0));
+            Figure.Drag(host, dims.GetPixelX(5000), dims.GetPixelY(0), dims.GetPixelX(6000), dims.GetPixelY(0));
             int resets = 0;
             trigger.ReSetCompleted += (sender, args) => resets++;
 
