@@ -42,20 +42,9 @@ namespace ScottPlot.Plottable
             using (Pen penLD = GDI.Pen(Color, (float)LineWidth, LineStyle, true))
             using (Pen penHD = GDI.Pen(Color, (float)LineWidth, LineStyle.Solid, true))
             {
-                // X span of one series is sample count times SampleRate, e.g. 500 samples at 0.5
-                // gives 250.
-                double totalWaveXSpan = (_YTs.GetLength(1)) * SampleRate;
-                double pixelsPerXunit = (dims.XSpan) / dims.DataWidth;
-                double idxPerPixel = (pixelsPerXunit / totalWaveXSpan) * (_YTs.GetLength(1));
-
-                double visibleXMin = dims.XMin - OffsetX;
-                double visibleIndex1dbl = visibleXMin / SampleRate;
-                int visibleIndex1 = (int)visibleIndex1dbl;
-                // The end index looks one pixel width past the data area so a partly visible
-                // sample is still included.
-                int visibleIndex2 = (int)(visibleIndex1dbl + idxPerPixel * (dims.DataWidth + 1));
-
-                RenderBitmaps(dims, gfx, visibleIndex1, visibleIndex2, brush, penLD, penHD);
+                // A triangle is placed by its value, not by its index, so every renderable value
+                // is drawn and the clip cuts the triangles out of view.
+                RenderBitmaps(dims, gfx, MinRenderIndex, MaxRenderIndex, brush, penLD, penHD);
             }
         }
 
@@ -109,8 +98,7 @@ namespace ScottPlot.Plottable
 
                     PointF[] pointFs = visiblePoints.ToArray();
 
-                    // A series with only one visible point draws no triangle.
-                    if (pointFs.Length > 1)
+                    if (pointFs.Length > 0)
                     {
                             foreach (var pointf in pointFs)
                             {

@@ -15,8 +15,15 @@ namespace ScottPlot.Drawing
                 pen.DashStyle = DashStyle.Dash;
             if (rounded)
             {
-                pen.StartCap = LineCap.Round;
-                pen.EndCap = LineCap.Round;
+                // libgdiplus fills the gaps of a dashed pen that has round start and end caps, so
+                // a dashed pen rounds the ends of its dashes instead.
+                if (lineStyle == LineStyle.Dash)
+                    pen.DashCap = DashCap.Round;
+                else
+                {
+                    pen.StartCap = LineCap.Round;
+                    pen.EndCap = LineCap.Round;
+                }
                 pen.LineJoin = LineJoin.Round;
             }
             return pen;

@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Linq;
+using ScottPlot;
 using ScottPlot.Plottable;
 using Xunit;
 
@@ -35,14 +37,30 @@ namespace Plottables.Tests
         [Fact]
         public void MarkerTrianglesHangFromTheTopAtEachSampleValue()
         {
-            var dims = Figure.Dims();
-            var markers = new MarkerTrianglesPlot { YTs = new double[,] { { 20, 50, 70 } }, TriangleColor = Color.Yellow };
+            var host = new PlotHost(400, 300, new AxisLimits(20, 120, -50, 50));
+            PlotDimensions dims = host.Dimensions;
+            host.Plottables.Add(new MarkerTrianglesPlot { YTs = new double[,] { { 30, 50, 70 } }, TriangleColor = Color.Yellow });
+            host.Plottables.Add(new MarkerTrianglesPlot { YTs = new double[,] { { 100 } }, TriangleColor = Color.Cyan });
 
-            Bitmap bmp = Figure.Render(markers, dims);
+            Bitmap bmp = host.Render();
 
-            foreach (double x in new double[] { 20, 50, 70 })
+            foreach (double x in new double[] { 30, 50, 70 })
                 Assert.True(Figure.HasColor(bmp, dims.GetPixelX(x), dims.DataOffsetY + 3, Color.Yellow));
-            Assert.False(Figure.HasColor(bmp, dims.GetPixelX(35), dims.DataOffsetY + 3, Color.Yellow));
+            Assert.False(Figure.HasColor(bmp, dims.GetPixelX(40), dims.DataOffsetY + 3, Color.Yellow));
+            Assert.True(Figure.HasColor(bmp, dims.GetPixelX(100), dims.DataOffsetY + 3, Color.Cyan));
+        }
+
+        [Fact]
+        public void ADashedWaveLeavesGapsAlongItsTrace()
+        {
+            var dims = Figure.Dims();
+            var wave = new WavePlot { YTs = new double[,] { { 0, 0 } }, SampleRate = 0.0125, OffsetX = 10, LineWidth = 3, LineStyle = LineStyle.Dash, Color = Color.Yellow };
+
+            Bitmap bmp = Figure.Render(wave, dims);
+
+            int[] columns = Enumerable.Range((int)dims.GetPixelX(20), (int)(dims.GetPixelX(80) - dims.GetPixelX(20))).ToArray();
+            Assert.Contains(columns, x => Figure.HasColor(bmp, x, dims.GetPixelY(0), Color.Yellow, 0));
+            Assert.Contains(columns, x => !Figure.HasColor(bmp, x, dims.GetPixelY(0), Color.Yellow, 0));
         }
 
         [Fact]
