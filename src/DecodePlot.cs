@@ -38,7 +38,7 @@ namespace ScottPlot.Plottable
 
         /// <summary>
         /// Shared between MouseDown and rendering under locker. Rendering clears it when the
-        /// selected item is not found in the channel being drawn.
+        /// selected item is found in no channel.
         /// </summary>
         private HexagonDecodeData _SelectedData { get; set; }
         /// <summary>
@@ -275,6 +275,12 @@ namespace ScottPlot.Plottable
                 DrawNoData(dims, gfx, 0);
             }
 
+            // The selection is dropped only when no channel holds it any more.
+            lock (locker)
+            {
+                if (!temp.Any(channel => Array.Exists(channel.DecodeDatas, x => x.Equals(_SelectedData))))
+                    _SelectedData = null;
+            }
 
         }
 
@@ -337,12 +343,12 @@ namespace ScottPlot.Plottable
 
                     if (node is LineDecodeData linedata)
                     {
-                        // BorderWidth is used as the marker width in pixels and also in data units
-                        // when advancing startpoint. The marker is Height pixels tall and centred
-                        // on the channel line.
+                        // BorderWidth is the marker width in pixels, and the next gap starts at the
+                        // marker's right edge. The marker is Height pixels tall and centred on the
+                        // channel line.
                         linedata.rec = new RectangleF(dims.GetPixelX(linedata.XStart + this.XPosition), dims.GetPixelY(this.YPosition + yoffset) - Height / 2, linedata.BorderWidth, Height);
                         graphics.FillRectangle(new SolidBrush(linedata.Color), linedata.rec);
-                        startpoint = new PointF(dims.GetPixelX(linedata.XStart + linedata.BorderWidth + this.XPosition), dims.GetPixelY(this.YPosition + yoffset));
+                        startpoint = new PointF(dims.GetPixelX(linedata.XStart + this.XPosition) + linedata.BorderWidth, dims.GetPixelY(this.YPosition + yoffset));
                     }
 
                 }
@@ -372,13 +378,6 @@ namespace ScottPlot.Plottable
                 {
                     // Draws the callout last so it sits on top of every item in this channel.
                     DrawData(graphics, decodedata.DecodeDatas[index] as HexagonDecodeData, dims);
-
-                }
-                else
-                {
-                    // Runs for every channel that does not contain the selection. With several
-                    // channels, only a selection in the last channel drawn survives the render.
-                    _SelectedData = null;
 
                 }
                 graphics.ResetClip();

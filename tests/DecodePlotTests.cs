@@ -39,26 +39,46 @@ namespace Plottables.Tests
         }
 
         [Fact]
-        public void AClickOnABoxShowsItsCalloutAndAClickOnEmptyPlotClearsIt()
+        public void AClickedBoxKeepsItsCalloutInAnyChannelUntilAClickOnEmptyPlot()
         {
-            PlotHost host = Figure.Host();
+            var host = new PlotHost(400, 300, new AxisLimits(0, 200, -50, 50));
             PlotDimensions dims = host.Dimensions;
-            var box = new DecodePlot.HexagonDecodeData { XStart = 20, XLenght = 40, Data = new byte[] { 0x41 } };
-            var decode = new DecodePlot(new DecodePlot.BaseDecodeData[] { box }) { LineColor = Color.Red };
+            DecodePlot.HexagonDecodeData Box(byte data) => new DecodePlot.HexagonDecodeData { XStart = 40, XLenght = 80, Data = new byte[] { data } };
+            var box = Box(0x42);
+            var decode = new DecodePlot(new DecodePlot.BaseDecodeData[] { Box(0x41) }) { YInterval = 30 };
+            decode.DecodeDatas.Add(new DecodePlot.DecodeData("B2", new DecodePlot.BaseDecodeData[] { box }));
+            decode.DecodeDatas.Add(new DecodePlot.DecodeData("B3", new DecodePlot.BaseDecodeData[] { Box(0x43) }));
             host.Plottables.Add(decode);
             DecodePlot.BaseDecodeData clicked = null;
             decode.DecodeDataClick += (sender, data) => clicked = data;
-            // The callout sits 10 pixels above the box and is filled with the box's BackColor.
+            // The middle channel sits at Y 0; the callout is 10 pixels above its box and is filled
+            // with the box's BackColor.
             float calloutY = dims.GetPixelY(0) - decode.Height / 2 - 12;
             box.BackColor = Color.Yellow;
-            Assert.False(Figure.HasColor(host.Render(), dims.GetPixelX(40), calloutY, Color.Yellow));
+            Assert.False(Figure.HasColor(host.Render(), dims.GetPixelX(80), calloutY, Color.Yellow));
 
-            host.MouseDown(dims.GetPixelX(40), dims.GetPixelY(0));
+            host.MouseDown(dims.GetPixelX(80), dims.GetPixelY(0));
             Assert.Same(box, clicked);
-            Assert.True(Figure.HasColor(host.Render(), dims.GetPixelX(40), calloutY, Color.Yellow));
+            Assert.True(Figure.HasColor(host.Render(), dims.GetPixelX(80), calloutY, Color.Yellow));
+            Assert.True(Figure.HasColor(host.Render(), dims.GetPixelX(80), calloutY, Color.Yellow));
 
-            host.MouseDown(dims.GetPixelX(80), dims.GetPixelY(30));
-            Assert.False(Figure.HasColor(host.Render(), dims.GetPixelX(40), calloutY, Color.Yellow));
+            host.MouseDown(dims.GetPixelX(160), dims.GetPixelY(-45));
+            Assert.False(Figure.HasColor(host.Render(), dims.GetPixelX(80), calloutY, Color.Yellow));
+        }
+
+        [Fact]
+        public void TheBaselineResumesAtALineMarkersRightEdge()
+        {
+            var host = new PlotHost(400, 300, new AxisLimits(0, 10, -50, 50));
+            PlotDimensions dims = host.Dimensions;
+            var marker = new DecodePlot.LineDecodeData { XStart = 3, BorderWidth = 1 };
+            var box = new DecodePlot.HexagonDecodeData { XStart = 8, XLenght = 1, Data = new byte[] { 0x41 } };
+            var decode = new DecodePlot(new DecodePlot.BaseDecodeData[] { marker, box });
+            host.Plottables.Add(decode);
+
+            Bitmap bmp = host.Render();
+
+            Assert.True(Figure.HasColor(bmp, dims.GetPixelX(3) + 5, dims.GetPixelY(0), decode.LineColor));
         }
 
         [Fact]
