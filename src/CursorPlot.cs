@@ -308,9 +308,9 @@ namespace ScottPlot.Plottable
                     LineStyle = this.LineStyles.Item2,
                     Label = LineLables.Item2
                 };
-                this._AxisLineC = new ScatterPlot(new double[] { _PlotDimensions.UnitsPerPxX * this._InitPositionH * 1.5, _PlotDimensions.UnitsPerPxX * this._InitPositionH * 1.5 },
+                this._AxisLineC = new ScatterPlot(new double[] { _PlotDimensions.XMin + _PlotDimensions.UnitsPerPxX * this._InitPositionH * 1.5, _PlotDimensions.XMin + _PlotDimensions.UnitsPerPxX * this._InitPositionH * 1.5 },
                                                     new double[] { LinePositions.Item1, LinePositions.Item2 })
-                { Xs = new double[] { _PlotDimensions.UnitsPerPxX * this._InitPositionH * 1.5, _PlotDimensions.UnitsPerPxX * this._InitPositionH * 1.5 },
+                { Xs = new double[] { _PlotDimensions.XMin + _PlotDimensions.UnitsPerPxX * this._InitPositionH * 1.5, _PlotDimensions.XMin + _PlotDimensions.UnitsPerPxX * this._InitPositionH * 1.5 },
                     Ys = new double[] { LinePositions.Item1, LinePositions.Item2 },
                     Color = ExtensionGDI.GetBrightnessColor(Color.White, -0.5),
                     LineWidth = _LineWidth,
@@ -388,7 +388,7 @@ namespace ScottPlot.Plottable
                     ((HLine)this._AxisLineB).Y = LinePositions.Item2;
                 if (_AxisLineC != null)
                 {
-                    ((ScatterPlot)this._AxisLineC).Xs = new double[] { dim.UnitsPerPxX * this._InitPositionH, dim.UnitsPerPxX * this._InitPositionH };
+                    ((ScatterPlot)this._AxisLineC).Xs = new double[] { dim.XMin + dim.UnitsPerPxX * this._InitPositionH, dim.XMin + dim.UnitsPerPxX * this._InitPositionH };
                     ((ScatterPlot)this._AxisLineC).Ys = new double[] { LinePositions.Item1, LinePositions.Item2 };
                 }
             }
@@ -543,7 +543,7 @@ namespace ScottPlot.Plottable
                 // laid out side by side so they do not overlap.
                 if (Math.Abs(LinePositions.Item1 - LinePositions.Item2) * dim.PxPerUnitY > SumHeight)
                 {
-                    this._TextCenter.X = this._TextRight.X = this._TextLeft.X = dim.UnitsPerPxX * _InitPositionH;
+                    this._TextCenter.X = this._TextRight.X = this._TextLeft.X = dim.XMin + dim.UnitsPerPxX * _InitPositionH;
 
                 }
                 else
@@ -572,14 +572,8 @@ namespace ScottPlot.Plottable
                     this._TextRight.X = LinePositions.Item2;
                     this._TextRight.Alignment = dim.XMax - LinePositions.Item2 < dim.UnitsPerPxX * _TextRight.LableSize.Width ? Alignment.UpperRight : Alignment.UpperLeft;
                 }
-                if (this._TextCenter != null)
-                {
-
-                    this._TextCenter.Alignment = dim.XMax - this._TextCenter.X < dim.UnitsPerPxX * _TextCenter.LableSize.Width ? Alignment.UpperRight : Alignment.UpperLeft;
-                }
-
                 float SumWidth = _TextLeft.LableSize.Width + _TextRight.LableSize.Width + _TextCenter.LableSize.Width;
-                if (Math.Abs(_PlotDimensions.GetPixelX(LinePositions.Item1 - LinePositions.Item2)) > SumWidth)
+                if (Math.Abs(LinePositions.Item1 - LinePositions.Item2) * dim.PxPerUnitX > SumWidth)
                 {
                     this._TextCenter.X = this._TextLeft.X - _TextCenter.LableSize.Width / 2 * dim.UnitsPerPxX + (_TextRight.X - _TextLeft.X) / 2;
                     // When there is room, all three labels share one row, _InitPositionV pixels
@@ -588,19 +582,25 @@ namespace ScottPlot.Plottable
                 }
                 else
                 {
+                    this._TextLeft.Y = dim.YMax - dim.UnitsPerPxY * this._InitPositionV;
                     if (this._TextCenter != null)
                     {
                         this._TextCenter.X = (_TextLeft.X + _TextRight.X) / 2;
-                        // When there is no room, the labels are stepped downward. The centre label
-                        // goes two left-label heights below the left label, and the right label
-                        // goes further down by the centre label's height plus one left-label
-                        // height.
+                        // When there is no room, label A keeps that row and the others are stepped
+                        // downward below it. The centre label goes two left-label heights below the
+                        // left label, and the right label goes further down by the centre label's
+                        // height plus one left-label height.
                         this._TextCenter.Y = _TextLeft.Y - (_TextLeft.LableSize.Height) * dim.UnitsPerPxY - dim.UnitsPerPxY * (_TextLeft.LableSize.Height);
                     }
                     if (this._TextRight != null)
                     {
                         this._TextRight.Y = _TextCenter.Y - (_TextCenter.LableSize.Height) * dim.UnitsPerPxY - dim.UnitsPerPxY * (_TextLeft.LableSize.Height);
                     }
+                }
+                if (this._TextCenter != null)
+                {
+
+                    this._TextCenter.Alignment = dim.XMax - this._TextCenter.X < dim.UnitsPerPxX * _TextCenter.LableSize.Width ? Alignment.UpperRight : Alignment.UpperLeft;
                 }
             }
         }
@@ -620,8 +620,8 @@ namespace ScottPlot.Plottable
         }
 
         /// <summary>
-        /// The centre label's name list must stay the same length as TextLables.Item3, or rendering
-        /// throws.
+        /// The centre label's name list, when set, must stay the same length as TextLables.Item3, or
+        /// rendering throws.
         /// </summary>
         private void UpdateTextDataType()
         {
@@ -1019,8 +1019,8 @@ namespace ScottPlot.Plottable
                 this._TextLeft.Render(dims, gfx, bmp, false);
             if (this._TextCenter != null)
             {
-                // This throws during rendering when DataName and the centre labels have different
-                // lengths, so both must be changed together.
+                // This throws during rendering when a DataName is set with a different length than
+                // the centre labels, so both must be changed together.
                 CheckLength();
                 this._TextCenter.Render(dims, gfx, bmp, false);
             }
@@ -1092,9 +1092,9 @@ namespace ScottPlot.Plottable
 
         private void CheckLength()
         {
-            // Two nulls compare equal here and pass. A null array against an empty array does not,
-            // because null is not equal to 0.
-            if (DataName?.Length != TextLables.Item3?.Length)
+            // A null DataName shows no names and passes; a DataName of another length than the
+            // centre labels does not.
+            if (DataName != null && DataName.Length != TextLables.Item3?.Length)
             {
                 throw new Exception("数据类型个数和数据个数不相等！");
             }

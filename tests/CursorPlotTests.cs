@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using ScottPlot;
 using ScottPlot.Plottable;
 using Xunit;
@@ -62,6 +64,83 @@ namespace Plottables.Tests
             host.Render();
             Figure.Drag(host, dims.GetPixelX(70), dims.GetPixelY(0), dims.GetPixelX(10), dims.GetPixelY(0));
             Assert.Equal(10, cursor.GetPosition(CursorPlot.LineFocus.B), 0.5);
+        }
+
+        [Fact]
+        public void HorizontalCursorsPutTheirJoiningLineAndLabelsBesideTheLeftEdge()
+        {
+            var host = new PlotHost(400, 300, new AxisLimits(-50, 50, -50, 50));
+            PlotDimensions dims = host.Dimensions;
+            AddCursor(host, true, 20, -20);
+
+            Bitmap bmp = host.Render();
+
+            // The joining line and the labels start 18 pixels in from the left edge.
+            Assert.True(Figure.HasColorIn(bmp, new Rectangle(16, (int)dims.GetPixelY(20), 5, (int)(dims.GetPixelY(-20) - dims.GetPixelY(20))), Color.FromArgb(127, 127, 127)));
+            Assert.True(Figure.HasColor(bmp, 30, dims.GetPixelY(20) + 5, Color.Blue));
+        }
+
+        [Fact]
+        public void VerticalLabelsShareTheTopRowWhenThePixelGapHasRoom()
+        {
+            var host = new PlotHost(800, 300, new AxisLimits(-50, 50, -50, 50));
+            PlotDimensions dims = host.Dimensions;
+            AddCursor(host, false, -40, 40);
+
+            Bitmap bmp = host.Render();
+
+            // Label B opens leftward from line B, 35 pixels below the top.
+            Assert.True(Figure.HasColor(bmp, dims.GetPixelX(40) - 20, dims.DataOffsetY + 40, Color.Blue));
+        }
+
+        [Fact]
+        public void WithNoRoomLabelAStaysOnTheTopRow()
+        {
+            PlotHost host = Figure.Host();
+            PlotDimensions dims = host.Dimensions;
+            AddCursor(host, false, 45, 55);
+
+            Bitmap bmp = host.Render();
+
+            Assert.True(Figure.HasColor(bmp, dims.GetPixelX(45) + 10, dims.DataOffsetY + 40, Color.Blue));
+        }
+
+        [Fact]
+        public void TheCentreLabelIsAlignedFromItsNewPosition()
+        {
+            PlotHost host = Figure.Host();
+            PlotDimensions dims = host.Dimensions;
+            CursorPlot cursor = AddCursor(host, false, 85, 95);
+
+            cursor.LinePositions = (1, 10, new double[] { 0, 0 }, new double[] { 0, 0 });
+            Bitmap bmp = host.Render();
+
+            // Only the centre label, opening rightward from X 5.5, reaches this column.
+            Assert.True(Figure.HasColorIn(bmp, new Rectangle((int)dims.GetPixelX(5.5) + 150, 0, 6, host.Height), Color.Blue));
+        }
+
+        [Fact]
+        public void CentreLabelsNeedNamesOfTheirLengthOnlyWhenNamesAreSet()
+        {
+            PlotHost host = Figure.Host();
+            CursorPlot cursor = AddCursor(host, false, 30, 70);
+            cursor.TextLables = ("A", "B", new[] { "x", "y" });
+
+            Assert.Null(Record.Exception(() => host.Render()));
+            cursor.DataName = new[] { "n" };
+            Assert.ThrowsAny<Exception>(() => host.Render());
+        }
+
+        private static CursorPlot AddCursor(PlotHost host, bool horizontal, double a, double b)
+        {
+            var cursor = new CursorPlot(host.Dimensions, horizontal)
+            {
+                TextLables = ("A", "B", new[] { "C" }),
+                TextBackgroundColor = Color.Blue,
+                LinePositions = (a, b, new double[] { 0, 0 }, new double[] { 0, 0 }),
+            };
+            host.Plottables.Add(cursor);
+            return cursor;
         }
     }
 }
