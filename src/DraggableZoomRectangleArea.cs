@@ -169,8 +169,8 @@ namespace ScottPlot.Plottable
             // overload, which updates AreaUnit and the pixel edges.
             var xMin = axisDimensionsX.GetUnit((float)MinX);
             var xMax = axisDimensionsX.GetUnit((float)MaxX);
-            var yMin = axisDimensionsY.GetUnit((float)MinY);
-            var yMax = axisDimensionsY.GetUnit((float)MaxY);
+            var yMin = axisDimensionsY.GetUnit((float)MaxY);
+            var yMax = axisDimensionsY.GetUnit((float)MinY);
             return (xMin, xMax, yMin, yMax);
         }
         /// <summary>
@@ -200,12 +200,12 @@ namespace ScottPlot.Plottable
         }
         public void SetAreaBoundary(PlotDimensions plotDimensions, ScottPlot.Renderable.AxisDimensions axisDimensionsX, ScottPlot.Renderable.AxisDimensions axisDimensionsY, double? valueMinX = null, double? valueMaxX = null, double? valueMinY = null, double? valueMaxY = null)
         {
-            // Converts the given values with the passed axes; the Y minimum goes to Position4 and
-            // the maximum to Position3. Nothing is clamped here.
-            double pixelMinX = axisDimensionsX.GetPixel(valueMinX == null ? this.Position1 : (double)valueMinX);
-            double pixelMaxX = axisDimensionsX.GetPixel(valueMaxX == null ? this.Position2 : (double)valueMaxX);
-            double pixelMinY = axisDimensionsY.GetPixel(valueMinY == null ? this.Position4 : (double)valueMinY);
-            double pixelMaxY = axisDimensionsY.GetPixel(valueMaxY == null ? this.Position3 : (double)valueMaxY);
+            // Converts the given values with the passed axes, and a null keeps that edge; the Y
+            // minimum goes to Position4 and the maximum to Position3. Nothing is clamped here.
+            double pixelMinX = valueMinX == null ? this.Position1 : axisDimensionsX.GetPixel((double)valueMinX);
+            double pixelMaxX = valueMaxX == null ? this.Position2 : axisDimensionsX.GetPixel((double)valueMaxX);
+            double pixelMinY = valueMinY == null ? this.Position4 : axisDimensionsY.GetPixel((double)valueMinY);
+            double pixelMaxY = valueMaxY == null ? this.Position3 : axisDimensionsY.GetPixel((double)valueMaxY);
             Position1 = pixelMinX;
             Position2 = pixelMaxX;
             Position4 = pixelMinY;
@@ -213,18 +213,18 @@ namespace ScottPlot.Plottable
             GetAreaValue();
         }
         /// <summary>
-        /// Converts data values to pixels and slides the rectangle back inside 0..FigureSizePx
-        /// while keeping its pixel size. Returns false if any edge had to be moved. Example: X
-        /// edges at -20 and 80 become 0 and 100. The Y minimum is stored in Position4 and the
-        /// maximum in Position3.
+        /// Converts data values to pixels, a null keeping that edge, and slides the rectangle back
+        /// inside 0..FigureSizePx while keeping its pixel size. Returns false if any edge had to
+        /// be moved. Example: X edges at -20 and 80 become 0 and 100. The Y minimum is stored in
+        /// Position4 and the maximum in Position3.
         /// </summary>
         public bool SetAreaBoundaryOnly(double? valueMinX = null, double? valueMaxX = null, double? valueMinY = null, double? valueMaxY = null)
         {
             bool validate = true;
-            var pixelMinX = axisDimensionsX.GetPixel(valueMinX == null ? this.Position1 : (double)valueMinX);
-            var pixelMaxX = axisDimensionsX.GetPixel(valueMaxX == null ? this.Position2 : (double)valueMaxX);
-            var pixelMinY = axisDimensionsY.GetPixel(valueMinY == null ? this.Position4 : (double)valueMinY);
-            var pixelMaxY = axisDimensionsY.GetPixel(valueMaxY == null ? this.Position3 : (double)valueMaxY);
+            var pixelMinX = valueMinX == null ? this.Position1 : axisDimensionsX.GetPixel((double)valueMinX);
+            var pixelMaxX = valueMaxX == null ? this.Position2 : axisDimensionsX.GetPixel((double)valueMaxX);
+            var pixelMinY = valueMinY == null ? this.Position4 : axisDimensionsY.GetPixel((double)valueMinY);
+            var pixelMaxY = valueMaxY == null ? this.Position3 : axisDimensionsY.GetPixel((double)valueMaxY);
             if (pixelMinX < 0)
             {
                 pixelMaxX -= pixelMinX;
@@ -237,16 +237,16 @@ namespace ScottPlot.Plottable
                 pixelMaxX = axisDimensionsX.FigureSizePx;
                 validate = false;
             }
-            if (pixelMinY < 0)
+            if (pixelMaxY < 0)
             {
-                pixelMaxY -= pixelMinY;
-                pixelMinY = 0;
+                pixelMinY -= pixelMaxY;
+                pixelMaxY = 0;
                 validate = false;
             }
-            if (pixelMaxY > axisDimensionsY.FigureSizePx)
+            if (pixelMinY > axisDimensionsY.FigureSizePx)
             {
-                pixelMinY -= pixelMaxY - axisDimensionsY.FigureSizePx;
-                pixelMaxY = axisDimensionsY.FigureSizePx;
+                pixelMaxY -= pixelMinY - axisDimensionsY.FigureSizePx;
+                pixelMinY = axisDimensionsY.FigureSizePx;
                 validate = false;
             }
 
@@ -261,10 +261,10 @@ namespace ScottPlot.Plottable
         {
             // Uses the same mapping as the other overload, but without clamping and without a
             // result.
-            var pixelMinX = axisDimensionsX.GetPixel(zoomunitarea.xmin == null ? this.Position1 : (double)zoomunitarea.xmin);
-            var pixelMaxX = axisDimensionsX.GetPixel(zoomunitarea.xmax == null ? this.Position2 : (double)zoomunitarea.xmax);
-            var pixelMinY = axisDimensionsY.GetPixel(zoomunitarea.ymin == null ? this.Position4 : (double)zoomunitarea.ymin);
-            var pixelMaxY = axisDimensionsY.GetPixel(zoomunitarea.ymax == null ? this.Position3 : (double)zoomunitarea.ymax);
+            var pixelMinX = zoomunitarea.xmin == null ? this.Position1 : axisDimensionsX.GetPixel((double)zoomunitarea.xmin);
+            var pixelMaxX = zoomunitarea.xmax == null ? this.Position2 : axisDimensionsX.GetPixel((double)zoomunitarea.xmax);
+            var pixelMinY = zoomunitarea.ymin == null ? this.Position4 : axisDimensionsY.GetPixel((double)zoomunitarea.ymin);
+            var pixelMaxY = zoomunitarea.ymax == null ? this.Position3 : axisDimensionsY.GetPixel((double)zoomunitarea.ymax);
             this.Position1 = pixelMinX;
             this.Position2 = pixelMaxX;
             this.Position4 = pixelMinY;
@@ -374,8 +374,8 @@ namespace ScottPlot.Plottable
             // end with this call and often ignore its result.
             var xMin = axisDimensionsX.GetUnit((float)MinX);
             var xMax = axisDimensionsX.GetUnit((float)MaxX);
-            var yMin = axisDimensionsY.GetUnit((float)MinY);
-            var yMax = axisDimensionsY.GetUnit((float)MaxY);
+            var yMin = axisDimensionsY.GetUnit((float)MaxY);
+            var yMax = axisDimensionsY.GetUnit((float)MinY);
             AreaUnit = (xMin, xMax, yMin, yMax);
             ResetAreaByUnit();
             return (xMin, xMax, yMin, yMax);
@@ -390,8 +390,8 @@ namespace ScottPlot.Plottable
             var (xMin, xMax, yMin, yMax) = AreaUnit;
             Position1 = axisDimensionsX.GetPixel((float)xMin);
             Position2 = axisDimensionsX.GetPixel((float)xMax);
-            Position3 = axisDimensionsY.GetPixel((float)yMin);
-            Position4 = axisDimensionsY.GetPixel((float)yMax);
+            Position3 = axisDimensionsY.GetPixel((float)yMax);
+            Position4 = axisDimensionsY.GetPixel((float)yMin);
             double minX = Math.Min(Position1, Position2);
             double maxX = Math.Max(Position1, Position2);
             double minY = Math.Min(Position3, Position4);

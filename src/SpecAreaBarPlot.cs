@@ -119,12 +119,11 @@ namespace ScottPlot.Plottable
         public bool InitRectangleArea(double? valueMinX = null, double? valueMaxX = null, double? valueMinY = null, double? valueMaxY = null)
         {
             bool isOverRange = true;
-            // Arguments are data units, but when an argument is null the stored pixel edge is
-            // passed to GetPixel instead.
-            float LeftPixel = AxisDimensionsX.GetPixel(valueMinX == null ? _RectLeft : (double)valueMinX);
-            float RightPixel = AxisDimensionsX.GetPixel(valueMaxX == null ? _RectRight : (double)valueMaxX);
-            float BottomPixel = AxisDimensionsY.GetPixel(valueMinY == null ? _RectBottom : (double)valueMinY);
-            float TopPixel = AxisDimensionsY.GetPixel(valueMaxY == null ? _RectTop : (double)valueMaxY);
+            // Arguments are data units, and a null argument keeps the stored pixel edge.
+            float LeftPixel = valueMinX == null ? (float)_RectLeft : AxisDimensionsX.GetPixel((double)valueMinX);
+            float RightPixel = valueMaxX == null ? (float)_RectRight : AxisDimensionsX.GetPixel((double)valueMaxX);
+            float BottomPixel = valueMinY == null ? (float)_RectBottom : AxisDimensionsY.GetPixel((double)valueMinY);
+            float TopPixel = valueMaxY == null ? (float)_RectTop : AxisDimensionsY.GetPixel((double)valueMaxY);
             // An edge outside the figure shifts the rectangle back inside while keeping its size;
             // the result is false whenever any shift happened.
             if (LeftPixel < 0)
@@ -139,16 +138,16 @@ namespace ScottPlot.Plottable
                 RightPixel = AxisDimensionsX.FigureSizePx;
                 isOverRange = false;
             }
-            if (BottomPixel < 0)
+            if (TopPixel < 0)
             {
-                TopPixel -= BottomPixel;
-                BottomPixel = 0;
+                BottomPixel -= TopPixel;
+                TopPixel = 0;
                 isOverRange = false;
             }
-            if (TopPixel > AxisDimensionsY.FigureSizePx)
+            if (BottomPixel > AxisDimensionsY.FigureSizePx)
             {
-                BottomPixel -= TopPixel - AxisDimensionsY.FigureSizePx;
-                TopPixel = AxisDimensionsY.FigureSizePx;
+                TopPixel -= BottomPixel - AxisDimensionsY.FigureSizePx;
+                BottomPixel = AxisDimensionsY.FigureSizePx;
                 isOverRange = false;
             }
 

@@ -163,8 +163,8 @@ namespace ScottPlot.Plottable
             var x1 = axisDimensionsX.GetUnit((float)MinX);
             var x2 = axisDimensionsX.GetUnit((float)MaxX);
 
-            var y1 = axisDimensionsY.GetUnit((float)MinY);
-            var y2 = axisDimensionsY.GetUnit((float)MaxY);
+            var y1 = axisDimensionsY.GetUnit((float)MaxY);
+            var y2 = axisDimensionsY.GetUnit((float)MinY);
 
             return (x1, x2, y1, y2);
         }
@@ -198,16 +198,16 @@ namespace ScottPlot.Plottable
         }
 
         /// <summary>
-        /// A null argument falls back to the matching Position field. The minimum Y goes to
-        /// Position4 and the maximum to Position3 because Y values are negated before conversion.
+        /// A null argument keeps the matching Position field. The minimum Y goes to Position4, the
+        /// bottom edge, and the maximum to Position3.
         /// </summary>
         public void SetAreaBoundary(PlotDimensions plotDimensions, AxisDimensions axisDimensionsX, AxisDimensions axisDimensionsY, double? valueMinX = null, double? valueMaxX = null, double? valueMinY = null, double? valueMaxY = null)
         {
-            var minx = axisDimensionsX.GetPixel(valueMinX == null ? Position1 : (double)valueMinX);
-            var maxx = axisDimensionsX.GetPixel(valueMaxX == null ? Position2 : (double)valueMaxX);
+            var minx = valueMinX == null ? Position1 : axisDimensionsX.GetPixel((double)valueMinX);
+            var maxx = valueMaxX == null ? Position2 : axisDimensionsX.GetPixel((double)valueMaxX);
 
-            var miny = axisDimensionsY.GetPixel(valueMinY == null ? Position4 : (double)-valueMinY);
-            var maxy = axisDimensionsY.GetPixel(valueMaxY == null ? Position3 : (double)-valueMaxY);
+            var miny = valueMinY == null ? Position4 : axisDimensionsY.GetPixel((double)valueMinY);
+            var maxy = valueMaxY == null ? Position3 : axisDimensionsY.GetPixel((double)valueMaxY);
 
             Position1 = minx;
             Position2 = maxx;
@@ -221,11 +221,11 @@ namespace ScottPlot.Plottable
         /// </summary>
         public void SetAreaBoundaryOnly(double? valueMinX = null, double? valueMaxX = null, double? valueMinY = null, double? valueMaxY = null)
         {
-            var minx = axisDimensionsX.GetPixel(valueMinX == null ? Position1 : (double)valueMinX);
-            var maxx = axisDimensionsX.GetPixel(valueMaxX == null ? Position2 : (double)valueMaxX);
+            var minx = valueMinX == null ? Position1 : axisDimensionsX.GetPixel((double)valueMinX);
+            var maxx = valueMaxX == null ? Position2 : axisDimensionsX.GetPixel((double)valueMaxX);
 
-            var miny = axisDimensionsY.GetPixel(valueMinY == null ? Position4 : (double)-valueMinY);
-            var maxy = axisDimensionsY.GetPixel(valueMaxY == null ? Position3 : (double)-valueMaxY);
+            var miny = valueMinY == null ? Position4 : axisDimensionsY.GetPixel((double)valueMinY);
+            var maxy = valueMaxY == null ? Position3 : axisDimensionsY.GetPixel((double)valueMaxY);
 
             Position1 = minx;
             Position2 = maxx;
@@ -240,11 +240,11 @@ namespace ScottPlot.Plottable
         /// </summary>
         public void SetAreaBoundaryOnly((double? x1, double? x2, double? y1, double? y2) zoomunitarea)
         {
-            var minx = axisDimensionsX.GetPixel(zoomunitarea.x1 == null ? Position1 : (double)zoomunitarea.x1);
-            var maxx = axisDimensionsX.GetPixel(zoomunitarea.x2 == null ? Position2 : (double)zoomunitarea.x2);
+            var minx = zoomunitarea.x1 == null ? Position1 : axisDimensionsX.GetPixel((double)zoomunitarea.x1);
+            var maxx = zoomunitarea.x2 == null ? Position2 : axisDimensionsX.GetPixel((double)zoomunitarea.x2);
 
-            var miny = axisDimensionsY.GetPixel(zoomunitarea.y1 == null ? Position4 : (double)-zoomunitarea.y1);
-            var maxy = axisDimensionsY.GetPixel(zoomunitarea.y2 == null ? Position3 : (double)-zoomunitarea.y2);
+            var miny = zoomunitarea.y1 == null ? Position4 : axisDimensionsY.GetPixel((double)zoomunitarea.y1);
+            var maxy = zoomunitarea.y2 == null ? Position3 : axisDimensionsY.GetPixel((double)zoomunitarea.y2);
 
             Position1 = minx;
             Position2 = maxx;
@@ -323,8 +323,8 @@ namespace ScottPlot.Plottable
             var x1 = axisDimensionsX.GetUnit((float)MinX);
             var x2 = axisDimensionsX.GetUnit((float)MaxX);
 
-            var y1 = axisDimensionsY.GetUnit((float)MinY);
-            var y2 = axisDimensionsY.GetUnit((float)MaxY);
+            var y1 = axisDimensionsY.GetUnit((float)MaxY);
+            var y2 = axisDimensionsY.GetUnit((float)MinY);
 
             AreaUnit = (x1, x2, y1, y2);
             ResetAreaByUnit();
@@ -340,10 +340,9 @@ namespace ScottPlot.Plottable
             Position1 = axisDimensionsX.GetPixel((float)Unit1);// x1
             Position2 = axisDimensionsX.GetPixel((float)Unit2);// x2
 
-            // Y units are negated before conversion, matching the setters, which also pass negated
-            // Y values to GetPixel.
-            Position3 = axisDimensionsY.GetPixel((float)-Unit3);// y1
-            Position4 = axisDimensionsY.GetPixel((float)-Unit4);// y2
+            // As in the setters, the Y maximum goes to Position3 and the minimum to Position4.
+            Position3 = axisDimensionsY.GetPixel((float)Unit4);// y2
+            Position4 = axisDimensionsY.GetPixel((float)Unit3);// y1
 
             var minx = Math.Min(Position1, Position2);
             var maxx = Math.Max(Position1, Position2);

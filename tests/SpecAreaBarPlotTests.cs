@@ -25,6 +25,18 @@ namespace Plottables.Tests
             Assert.Equal(25, spec.RectUnit.ymax, 0.5);
         }
 
+        [Fact]
+        public void InitRectangleAreaSlidesARectangleAboveTheFigureBackInside()
+        {
+            PlotHost host = Figure.Host();
+            var spec = new SpecAreaBarPlot(host.Dimensions, host.XAxis, host.YAxis);
+
+            Assert.False(spec.InitRectangleArea(20, 40, 30, 60));
+
+            Assert.Equal(50, spec.RectUnit.ymax, 0.5);
+            Assert.Equal(20, spec.RectUnit.ymin, 0.5);
+        }
+
         [Theory]
         [InlineData(10, true)]
         [InlineData(40, false)]

@@ -52,6 +52,32 @@ namespace Plottables.Tests
 
             Figure.Drag(host, dims.GetPixelX(80) - 2, dims.GetPixelY(0), dims.GetPixelX(90) - 2, dims.GetPixelY(0));
             AssertArea(area, 40, 90, -20, 20);
+
+            Figure.Drag(host, dims.GetPixelX(60), dims.GetPixelY(20) + 2, dims.GetPixelX(60), dims.GetPixelY(30) + 2);
+            AssertArea(area, 40, 90, -20, 30);
+        }
+
+        [Fact]
+        public void ANullBoundaryKeepsThatEdge()
+        {
+            PlotHost host = Figure.Host();
+            var area = new ZoomRectangleArea(host.Dimensions, host.XAxis, host.YAxis);
+            area.SetAreaBoundary(host.Dimensions, host.XAxis, host.YAxis, 10, 45, 2, 9);
+
+            area.SetAreaBoundary(host.Dimensions, host.XAxis, host.YAxis, 0, null, null, 12);
+
+            AssertArea(area, 0, 45, 2, 12);
+        }
+
+        [Fact]
+        public void SetAreaBoundaryOnlySlidesABoxAboveTheFigureBackInside()
+        {
+            PlotHost host = Figure.Host();
+            var area = new ZoomRectangleArea(host.Dimensions, host.XAxis, host.YAxis);
+
+            Assert.False(area.SetAreaBoundaryOnly(10, 30, 10, 60));
+
+            AssertArea(area, 10, 30, 0, 50);
         }
 
         [Fact]
@@ -72,13 +98,32 @@ namespace Plottables.Tests
             Assert.True(Figure.HasColor(host.Render(), bracketX, middleY, Color.Yellow));
         }
 
+        [Fact]
+        public void ZoomAreaReadsYBackAsSetOnEveryRead()
+        {
+            PlotHost host = Figure.Host();
+            var area = new CallerZoomArea(host);
+
+            area.SetAreaBoundary(host.Dimensions, host.XAxis, host.YAxis, 10, 45, 2, 9);
+            for (int read = 0; read < 2; read++)
+            {
+                var (_, _, y1, y2) = area.GetAreaValue();
+                Assert.Equal(2, y1, 0.5);
+                Assert.Equal(9, y2, 0.5);
+            }
+
+            area.SetAreaCenter(host.Dimensions, host.XAxis, host.YAxis, 30, 5);
+            var (_, _, low, high) = area.GetAreaValue();
+            Assert.Equal(5, (low + high) / 2, 0.5);
+        }
+
         private static void AssertArea(ZoomRectangleArea area, double xMin, double xMax, double yMin, double yMax)
         {
             var (x1, x2, y1, y2) = area.GetAreaValue();
             Assert.Equal(xMin, x1, 0.5);
             Assert.Equal(xMax, x2, 0.5);
-            Assert.Equal(yMin, Math.Min(y1, y2), 0.5);
-            Assert.Equal(yMax, Math.Max(y1, y2), 0.5);
+            Assert.Equal(yMin, y1, 0.5);
+            Assert.Equal(yMax, y2, 0.5);
         }
 
         /// <summary>
