@@ -152,7 +152,7 @@ namespace ScottPlot.Plottable
                 if(_ReSet)
                 {
                     ReCalaPoints();
-                    ReSetCompleted?.Invoke(new object(), EventArgs.Empty);
+                    ReSetCompleted?.Invoke(this, EventArgs.Empty);
                 }
             }
 

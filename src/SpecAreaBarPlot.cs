@@ -742,11 +742,11 @@ namespace ScottPlot.Plottable
                     }
                     var max = Values[j].Max();
                     var min = Values[j].Min();
-                    // A row lying wholly above or below the rectangle stops the whole histogram,
-                    // not only that row.
+                    // A row lying wholly above or below the rectangle adds nothing to the
+                    // histogram.
                     if (min > RectUnit.ymax || max < RectUnit.ymin)//data out of range in space
                     {
-                        return DrawBarPlot = false;
+                        continue;
                     }
 
                     DrawBarPlot = true;
@@ -756,9 +756,9 @@ namespace ScottPlot.Plottable
                         int count = 0;
                         foreach (double item in Values[j])
                         {
-                            // Both bin edges are exclusive, so a value exactly on a bin boundary
-                            // or on ymin or ymax is not counted in any bin.
-                            if (item > RectUnit.ymin + binwidth * i && item < RectUnit.ymin + binwidth * (i + 1))
+                            // Each bin holds its lower edge, and the last one ymax as well, so every
+                            // value inside the rectangle's Y range is counted in exactly one bin.
+                            if (item >= RectUnit.ymin + binwidth * i && (item < RectUnit.ymin + binwidth * (i + 1) || i == NumBarPlotBin - 1 && item <= RectUnit.ymax))
                             {
                                 count++;
                             }
@@ -768,7 +768,8 @@ namespace ScottPlot.Plottable
                 }
                 // Bar positions are bin centres, e.g. ymin 0 and width 2 gives 1, 3, 5.
                 double[] _Label = Enumerable.Range(0, distance.Length).Select(x => RectUnit.ymin + binwidth * x + binwidth / 2).ToArray();
-                _VerticalBarPlot.Values = new double[][] { distance };
+                // The bars run from the X axis minimum, so each count is added to it.
+                _VerticalBarPlot.Values = new double[][] { distance.Select(count => count + AxisDimensionsX.Min).ToArray() };
                 _VerticalBarPlot.BarWidth = binwidth;
                 _VerticalBarPlot.Positions = new double[][] { _Label };
 
@@ -793,7 +794,7 @@ namespace ScottPlot.Plottable
 
             // The four branches clamp the column range to [0, YTsWidth) and pick a bin width in
             // data units so each column of the horizontal histogram spans one bar.
-            if (LeftX < 0 && RightX < YTsWidth)
+            if (LeftX < 0 && RightX <= YTsWidth)
             {
                 LeftX = 0;
                 if (OffsetX == 0)
@@ -803,7 +804,7 @@ namespace ScottPlot.Plottable
                 else
                     width = (RectUnit.xmax - OffsetX) / (RightX - LeftX);
             }
-            else if (LeftX > 0 && RightX > YTsWidth)
+            else if (LeftX >= 0 && RightX > YTsWidth)
             {
                 RightX = YTsWidth;
                 width = (YTsWidth / ZoomRatio + OffsetX - RectUnit.xmin) / (RightX - LeftX);
@@ -811,10 +812,8 @@ namespace ScottPlot.Plottable
             else if (LeftX < 0 && RightX > YTsWidth)
             {
                 LeftX = 0;
-                // Here RightX is computed from data units rather than from the column count, so it
-                // is not the same quantity as YTsWidth in the other branches.
-                RightX = (int)(YTsWidth / ZoomRatio + OffsetX);
-                width = (RightX - OffsetX) / (RightX - LeftX);
+                RightX = YTsWidth;
+                width = YTsWidth / ZoomRatio / (RightX - LeftX);
             }
             else
             {

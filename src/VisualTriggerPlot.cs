@@ -66,6 +66,7 @@ namespace ScottPlot.Plottable
         public void DragTo(double targetX, double targetY, bool fixedSize)
         {
             _PolygonConfigs[_CurrentIndex].DragTo(targetX, targetY, fixedSize);
+            Dragged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -33,11 +33,14 @@ namespace Plottables.Tests
             PlotDimensions dims = host.Dimensions;
             float centerX = dims.GetPixelX(before.Average(p => p.X));
             float centerY = dims.GetPixelY(before.Average(p => p.Y));
+            int dragged = 0;
+            trigger.Dragged += (sender, args) => dragged++;
 
             Figure.Drag(host, centerX, centerY, centerX + (float)(1000 * dims.PxPerUnitX), centerY);
 
             List<PointF> after = region.Polygons.Single();
             Assert.All(before, p => Assert.Contains(after, q => Near(q, new PointF(p.X + 1000, p.Y))));
+            Assert.Equal(1, dragged);
         }
 
         [Fact]
@@ -78,12 +81,12 @@ namespace Plottables.Tests
             List<PointF> original = region.Polygons.Single();
             PlotDimensions dims = host.Dimensions;
             Figure.Drag(host, dims.GetPixelX(5000), dims.GetPixelY(0), dims.GetPixelX(6000), dims.GetPixelY(0));
-            int resets = 0;
-            trigger.ReSetCompleted += (sender, args) => resets++;
+            var senders = new List<object>();
+            trigger.ReSetCompleted += (sender, args) => senders.Add(sender);
 
             region.Reset = true;
 
-            Assert.Equal(1, resets);
+            Assert.Same(region, Assert.Single(senders));
             Assert.All(original, p => Assert.Contains(region.Polygons.Single(), q => Near(q, p)));
         }
 
