@@ -35,8 +35,7 @@ namespace Plottables.Tests
         {
             PlotHost host = Figure.Host();
             PlotDimensions dims = host.Dimensions;
-            var cursor = new CursorPlot(dims, false) { LinePositions = (30, 70, new double[] { 0, 0 }, new double[] { 0, 0 }) };
-            host.Plottables.Add(cursor);
+            CursorPlot cursor = AddCursor(host, false, 30, 70);
             int pressed = 0;
             cursor.MouseDown += (sender, args) => pressed++;
 
@@ -51,8 +50,7 @@ namespace Plottables.Tests
         {
             PlotHost host = Figure.Host();
             PlotDimensions dims = host.Dimensions;
-            var cursor = new CursorPlot(dims, false) { LinePositions = (30, 70, new double[] { 0, 0 }, new double[] { 0, 0 }) };
-            host.Plottables.Add(cursor);
+            CursorPlot cursor = AddCursor(host, false, 30, 70);
             cursor.Visiable = (true, true, true, true, true);
             host.Render();
 
