@@ -548,6 +548,8 @@ namespace ScottPlot.Plottable
                 }
                 else
                 {
+                    // Label A starts at the same X as the stacked labels.
+                    this._TextLeft.X = dim.XMin + dim.UnitsPerPxX * _InitPositionH;
                     // The centre label starts 1.5 left-label widths to the right of the left
                     // label, and the right label comes half a left-label width after the centre
                     // label. With a left width of 100 px, the centre label sits at left + 150 px.

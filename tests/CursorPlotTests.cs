@@ -64,18 +64,21 @@ namespace Plottables.Tests
             Assert.Equal(10, cursor.GetPosition(CursorPlot.LineFocus.B), 0.5);
         }
 
-        [Fact]
-        public void HorizontalCursorsPutTheirJoiningLineAndLabelsBesideTheLeftEdge()
+        [Theory]
+        [InlineData(20)]
+        [InlineData(5)]
+        public void HorizontalCursorsPutTheirJoiningLineAndLabelsBesideTheLeftEdge(double a)
         {
             var host = new PlotHost(400, 300, new AxisLimits(-50, 50, -50, 50));
             PlotDimensions dims = host.Dimensions;
-            AddCursor(host, true, 20, -20);
+            AddCursor(host, true, a, -a);
 
             Bitmap bmp = host.Render();
 
-            // The joining line and the labels start 18 pixels in from the left edge.
-            Assert.True(Figure.HasColorIn(bmp, new Rectangle(16, (int)dims.GetPixelY(20), 5, (int)(dims.GetPixelY(-20) - dims.GetPixelY(20))), Color.FromArgb(127, 127, 127)));
-            Assert.True(Figure.HasColor(bmp, 30, dims.GetPixelY(20) + 5, Color.Blue));
+            // The joining line and label A start 18 pixels in from the left edge, whether the
+            // labels stack (lines far apart) or stand side by side (lines close together).
+            Assert.True(Figure.HasColorIn(bmp, new Rectangle(16, (int)dims.GetPixelY(a), 5, (int)(dims.GetPixelY(-a) - dims.GetPixelY(a))), Color.FromArgb(127, 127, 127)));
+            Assert.True(Figure.HasColor(bmp, 30, dims.GetPixelY(a) + 5, Color.Blue));
         }
 
         [Fact]
