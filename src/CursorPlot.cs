@@ -256,9 +256,9 @@ namespace ScottPlot.Plottable
         protected double LimitPosition2 = 24;
 
         /// <summary>
-        /// Both orientations use the same cursor.
+        /// Horizontal lines move up and down, vertical lines sideways.
         /// </summary>
-        public Cursor DragCursor => _IsHorizontal ? Cursor.NS : Cursor.NS;
+        public Cursor DragCursor => _IsHorizontal ? Cursor.NS : Cursor.WE;
 
         public event EventHandler Dragged = delegate { };
 

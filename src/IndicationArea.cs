@@ -173,7 +173,7 @@ namespace ScottPlot.Plottable
         /// Cursor shape when mouse is over the drag target while dragging
         /// </summary>
         public Cursor DragCursor => IsHorizontal
-            ? Cursor.NS
+            ? Cursor.WE
             : Cursor.NS;
 
         /// <summary>
@@ -268,9 +268,11 @@ namespace ScottPlot.Plottable
             if (IgnoreAxisAuto)
                 return new AxisLimits(double.NaN, double.NaN, double.NaN, double.NaN);
 
+            // The positions are pixels, converted here to axis units; the larger pixel Y is the
+            // lower Y value.
             return IsHorizontal
-                ? new AxisLimits(Min, Max, double.NaN, double.NaN)
-                : new AxisLimits(double.NaN, double.NaN, Min, Max);
+                ? new AxisLimits(_PlotDimensions.GetCoordinateX((float)Min), _PlotDimensions.GetCoordinateX((float)Max), double.NaN, double.NaN)
+                : new AxisLimits(double.NaN, double.NaN, _PlotDimensions.GetCoordinateY((float)Max), _PlotDimensions.GetCoordinateY((float)Min));
         }
         #endregion
 
@@ -537,9 +539,7 @@ namespace ScottPlot.Plottable
                 if (edgeUnderMouse == Contain.Yes)
                 {
                     Position1 = IsHorizontal ? targetX : targetY;
-                    // This adds the cross-axis image size to the span; it matches the move axis
-                    // only while width equals height, as with the 24 by 24 default.
-                    Position2 = IsHorizontal ? targetX + _IndicationImageHeight : targetY + _IndicationImageWidth;
+                    Position2 = IsHorizontal ? targetX + _IndicationImageWidth : targetY + _IndicationImageHeight;
                 }
                 else
                 {

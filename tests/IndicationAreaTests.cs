@@ -30,6 +30,22 @@ namespace Plottables.Tests
         }
 
         [Fact]
+        public void AxisLimitsGiveTheMarkersSpanInAxisUnits()
+        {
+            PlotDimensions dims = Figure.Dims();
+            var top = new HTIndicationArea(dims, false);
+            var left = new VLIndicationArea(dims, false);
+
+            AxisLimits x = top.GetAxisLimits();
+            AxisLimits y = left.GetAxisLimits();
+
+            Assert.Equal(dims.GetCoordinateX((float)top.X1), x.XMin, 3);
+            Assert.Equal(dims.GetCoordinateX((float)top.X2), x.XMax, 3);
+            Assert.Equal(dims.GetCoordinateY((float)left.Y2), y.YMin, 3);
+            Assert.Equal(dims.GetCoordinateY((float)left.Y1), y.YMax, 3);
+        }
+
+        [Fact]
         public void ArrowAndTriangleMarkersDrawTheirLabelBesideTheMarker()
         {
             PlotHost host = Figure.Host();
