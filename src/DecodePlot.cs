@@ -153,7 +153,7 @@ namespace ScottPlot.Plottable
 
             // The callout text is 4 points larger than the box text, and the rectangle adds 20 px
             // of width and 10 px of height as padding.
-            var font = new Font(Font.FontFamily, Font.Size + 4);
+            using var font = new Font(Font.FontFamily, Font.Size + 4);
             var size = graphics.MeasureString(str, font);
             size.Width += 20;
             size.Height += 10;
@@ -186,14 +186,14 @@ namespace ScottPlot.Plottable
                 strrec.X = _ClipRectangle.Right - oldValue - 10;
                 strrec.Width = oldValue;
             }
-            // If the callout then overruns the bottom, it stays below the box but isFixed goes
-            // back to true. The pointer is then drawn as if the callout were above.
+            // If the callout then overruns the bottom, it stays below the box with the pointer on
+            // its top edge.
             if (strrec.Bottom > _ClipRectangle.Bottom - 10)
             {
                 var oldValue = strrec.Height;
                 strrec.Y = decodeData.Rectangle.Bottom + 10;
                 strrec.Height = oldValue;
-                isFixed = true;
+                isFixed = false;
             }
 
 
@@ -222,13 +222,17 @@ namespace ScottPlot.Plottable
             }
 
 
-            graphics.FillPolygon(new SolidBrush(decodeData.BackColor), pt);
+            using var backBrush = new SolidBrush(decodeData.BackColor);
+            graphics.FillPolygon(backBrush, pt);
 
             if (decodeData.BorderWidth > 0 && decodeData.BorderColor != Color.Transparent)
             {
-                graphics.DrawPolygon(new Pen(decodeData.BorderColor, decodeData.BorderWidth), pt);
+                using var borderPen = new Pen(decodeData.BorderColor, decodeData.BorderWidth);
+                graphics.DrawPolygon(borderPen, pt);
             }
-            graphics.DrawString(str, font, new SolidBrush(decodeData.Color), strrec, new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
+            using var textBrush = new SolidBrush(decodeData.Color);
+            using var format = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
+            graphics.DrawString(str, font, textBrush, strrec, format);
 
 
 
@@ -313,6 +317,7 @@ namespace ScottPlot.Plottable
                 {
 
                     DrawNoData(dims, graphics, yoffset);
+                    graphics.ResetClip();
                     return;
 
                 }
@@ -321,6 +326,7 @@ namespace ScottPlot.Plottable
                 // items. startpoint tracks the right end of the last item drawn.
                 var startpoint = new PointF(dims.GetPixelX(dims.XMin), dims.GetPixelY(this.YPosition + yoffset));
                 var point = new PointF();
+                using var linePen = new Pen(LineColor, LineWidth);
 
 
                 foreach (var node in decodedata.DecodeDatas)
@@ -328,7 +334,7 @@ namespace ScottPlot.Plottable
                     point = new PointF(dims.GetPixelX(node.XStart + this.XPosition), dims.GetPixelY(this.YPosition + yoffset));
                     if (point.X > startpoint.X)
                     {
-                        graphics.DrawLine(new Pen(LineColor, LineWidth), startpoint, point);
+                        graphics.DrawLine(linePen, startpoint, point);
                     }
 
 
@@ -358,7 +364,7 @@ namespace ScottPlot.Plottable
                 point.X = dims.GetPixelX(dims.XMax);
                 if (point.X > startpoint.X)
                 {
-                    graphics.DrawLine(new Pen(LineColor, LineWidth), startpoint, point);
+                    graphics.DrawLine(linePen, startpoint, point);
 
                 }
 
