@@ -214,10 +214,10 @@ namespace ScottPlot.Plottable
 
             // The target is clamped to the data area in pixels, so a drag cannot move the anchor
             // outside the plot.
-            if (targetY > PlotDimensions.DataHeight) targetY = PlotDimensions.DataHeight;
-            if (targetY < 0) targetY = 0;
-            if (targetX > PlotDimensions.DataWidth) targetX = PlotDimensions.DataWidth;
-            if (targetX < 0) targetX = 0;
+            if (targetY > PlotDimensions.DataOffsetY + PlotDimensions.DataHeight) targetY = PlotDimensions.DataOffsetY + PlotDimensions.DataHeight;
+            if (targetY < PlotDimensions.DataOffsetY) targetY = PlotDimensions.DataOffsetY;
+            if (targetX > PlotDimensions.DataOffsetX + PlotDimensions.DataWidth) targetX = PlotDimensions.DataOffsetX + PlotDimensions.DataWidth;
+            if (targetX < PlotDimensions.DataOffsetX) targetX = PlotDimensions.DataOffsetX;
             // The pixel offset since the last mouse position becomes an axis offset; e.g. 10 px at
             // 5 units/px moves the region by 50 units.
             double dx = (targetX - _MouseDownPositionX) * PlotDimensions.UnitsPerPxX;
