@@ -75,7 +75,7 @@ namespace ScottPlot.Plottable
                 // are cut there.
                 gfx.SetClip(new RectangleF(dims.DataOffsetX, dims.DataOffsetY + 1, dims.DataWidth, dims.DataHeight));
 
-                var brush2 = new SolidBrush(TriangleColor);
+                using var brush2 = new SolidBrush(TriangleColor);
 
                 for (int i = 0; i < YTs.GetLength(0); i++)
                 {
