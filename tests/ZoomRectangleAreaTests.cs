@@ -67,6 +67,13 @@ namespace Plottables.Tests
             area.SetAreaBoundary(host.Dimensions, host.XAxis, host.YAxis, 0, null, null, 12);
 
             AssertArea(area, 0, 45, 2, 12);
+
+            var zoom = new CallerZoomArea(host);
+            zoom.SetAreaBoundary(host.Dimensions, host.XAxis, host.YAxis, 10, 45, 2, 9);
+            zoom.SetAreaBoundaryOnly(0, null, null, 12);
+            zoom.SetAreaBoundaryOnly((null, 40, null, null));
+            var (x1, x2, y1, y2) = zoom.GetAreaValue();
+            Assert.Equal((0, 40, 2, 12), (Math.Round(x1), Math.Round(x2), Math.Round(y1), Math.Round(y2)));
         }
 
         [Fact]
