@@ -63,6 +63,7 @@ namespace Plottables.Tests
         [InlineData(0, 1, 101)]
         [InlineData(10, 1, 50)]
         [InlineData(0, 2, 101)]
+        [InlineData(-1, 1, 50)]
         public void ARectangleReachingPastTheSamplesReadsThemAll(double offsetX, double zoomRatio, int count)
         {
             PlotHost host = Figure.Host();
