@@ -368,18 +368,15 @@ namespace ScottPlot.Plottable
             }
             else
             {
-                IsMoved = _PositionTemp != position ? true : false;
+                IsMoved = _PositionTemp != position;
                 _PositionTemp = position;
             }
 
             // The position is taken as the centre; the span is centre ± half the image size,
             // floored, so an odd size loses one pixel.
             var halfWH = (float)Math.Floor((IsHorizontal ? _IndicationImageWidth : _IndicationImageHeight) / 2d);
-            var Position1 = position - halfWH;
-            var Position2 = position + halfWH;
-
-            this.Position1 = Position1;
-            this.Position2 = Position2;
+            Position1 = position - halfWH;
+            Position2 = position + halfWH;
         }
 
         /// <summary>
@@ -580,10 +577,10 @@ namespace ScottPlot.Plottable
                 Position2 = pos2 + 0.01;
             }
 
-            float left = IsHorizontal ? (float)pos1 : (float)Limit1;
-            float right = IsHorizontal ? (float)pos2 : (float)Limit2;
-            float top = IsHorizontal ? (float)Limit1 : (float)pos1;
-            float bottom = IsHorizontal ? (float)Limit2 : (float)pos2;
+            float left = IsHorizontal ? pos1 : Limit1;
+            float right = IsHorizontal ? pos2 : Limit2;
+            float top = IsHorizontal ? Limit1 : pos1;
+            float bottom = IsHorizontal ? Limit2 : pos2;
             // The +1 makes the edges inclusive, so a 24 pixel span gives a 25 pixel rectangle
             // before the margins are removed.
             float width = right - left + 1;
@@ -683,7 +680,7 @@ namespace ScottPlot.Plottable
             switch (_IndicationLocation)
             {
                 case Location.Top:
-                    RenderBtmmapIndicationTop(directionIndication, gfx, rect);
+                    RenderIndicationTop(directionIndication, gfx, rect);
                     break;
 
                 case Location.Bottom:
@@ -825,7 +822,7 @@ namespace ScottPlot.Plottable
         /// <param name="directionIndication"></param>
         /// <param name="gfx"></param>
         /// <param name="rect"></param>
-        private void RenderBtmmapIndicationTop(DirectionIndication directionIndication, Graphics gfx, Rectangle rect)
+        private void RenderIndicationTop(DirectionIndication directionIndication, Graphics gfx, Rectangle rect)
         {
             //辅助虚线
             if ((_IsMouseDown || IsMoved) && IsDrawDottedLine)
