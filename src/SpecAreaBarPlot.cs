@@ -195,7 +195,7 @@ namespace ScottPlot.Plottable
 
                 gfx.DrawLine(edgePen, new Point(clipRect.Left + 4, clipRect.Top), new Point(clipRect.Left + clipRect.Width / 2 - 4, clipRect.Top));
 
-                gfx.DrawRectangle(edgePen, new Rectangle(clipRect.Left + clipRect.Width / 2 - 4, clipRect.Top - 4, 8, 8)); ;
+                gfx.DrawRectangle(edgePen, new Rectangle(clipRect.Left + clipRect.Width / 2 - 4, clipRect.Top - 4, 8, 8));
 
                 gfx.DrawLine(edgePen, new Point(clipRect.Left + clipRect.Width / 2 + 4, clipRect.Top), new Point(clipRect.Left + clipRect.Width - 4, clipRect.Top));
 
@@ -293,16 +293,11 @@ namespace ScottPlot.Plottable
             var rectMinY = Math.Min(_RectTop, _RectBottom);
             var rectMaxY = Math.Max(_RectTop, _RectBottom);
 
-            var x1 = rectMinX;
-            var x2 = rectMaxX;
-            var y1 = rectMinY;
-            var y2 = rectMaxY;
-
-            double width = x2 - x1 + 1;
-            double height = y2 - y1 + 1;
+            double width = rectMaxX - rectMinX + 1;
+            double height = rectMaxY - rectMinY + 1;
             // The drawn rectangle is inset 2 px on each side from the pixel bounds, so its width
             // is the pixel span plus 1 minus 4.
-            return new Rectangle((int)x1 + 2, (int)y1 + 2, (int)width - 4, (int)height - 4);
+            return new Rectangle((int)rectMinX + 2, (int)rectMinY + 2, (int)width - 4, (int)height - 4);
         }
 
         #region Override methods
@@ -330,31 +325,31 @@ namespace ScottPlot.Plottable
                 {
                     if (SelectedBoundary == Boundary.LeftTop)
                     {
-                        DargLeft(ref targetX, ref IsNeedUpdate);
+                        DragLeft(ref targetX, ref IsNeedUpdate);
                         DragTop(ref targetY, ref IsNeedUpdate);
                     }
                     else if (SelectedBoundary == Boundary.RightTop)
                     {
-                        DargRight(ref targetX, ref IsNeedUpdate);
+                        DragRight(ref targetX, ref IsNeedUpdate);
                         DragTop(ref targetY, ref IsNeedUpdate);
                     }
                     else if (SelectedBoundary == Boundary.LeftBottom)
                     {
-                        DargLeft(ref targetX, ref IsNeedUpdate);
+                        DragLeft(ref targetX, ref IsNeedUpdate);
                         DragBottom(ref targetY, ref IsNeedUpdate);
                     }
                     else if (SelectedBoundary == Boundary.RightBottom)
                     {
-                        DargRight(ref targetX, ref IsNeedUpdate);
+                        DragRight(ref targetX, ref IsNeedUpdate);
                         DragBottom(ref targetY, ref IsNeedUpdate);
                     }
                     else if (SelectedBoundary == Boundary.Right)
                     {
-                        DargRight(ref targetX, ref IsNeedUpdate);
+                        DragRight(ref targetX, ref IsNeedUpdate);
                     }
                     else if (SelectedBoundary == Boundary.Left)
                     {
-                        DargLeft(ref targetX, ref IsNeedUpdate);
+                        DragLeft(ref targetX, ref IsNeedUpdate);
                     }
                     else if (SelectedBoundary == Boundary.Bottom)
                     {
@@ -489,7 +484,7 @@ namespace ScottPlot.Plottable
                 }
             }
         }
-        private void DargLeft(ref double targetX, ref bool ischanged)
+        private void DragLeft(ref double targetX, ref bool ischanged)
         {
             if (targetX > Math.Max(_RectLeft, _RectRight))
             {
@@ -523,7 +518,7 @@ namespace ScottPlot.Plottable
                 }
             }
         }
-        private void DargRight(ref double targetX, ref bool ischanged)
+        private void DragRight(ref double targetX, ref bool ischanged)
         {
             if (targetX > AxisDimensionsX.FigureSizePx)
             {
@@ -678,8 +673,8 @@ namespace ScottPlot.Plottable
                 }
                 // All rows of Values have the same length, taken from the first row, because
                 // GetValueByRect fills every row from the same column range.
-                int YTsWidth = Values[0].Length;
-                double[] value = new double[YTsWidth];
+                int columnCount = Values[0].Length;
+                double[] value = new double[columnCount];
                 int isValue = 0;
                 for (int j = 0; j < Values.Length; j++)
                 {
@@ -691,18 +686,18 @@ namespace ScottPlot.Plottable
                         value[i] += isValue;
                     }
                 }
-                double[] Label;
+                double[] positions;
                 // When the data start to the right of the rectangle's left edge, bar positions
                 // start at OffsetX so bars line up with the first real column.
                 if (OffsetX > RectUnit.xmin)
                 {
-                    // Each label is the centre of its column, e.g. OffsetX 10 and width 0.5 gives
-                    // 10.25, 10.75, 11.25.
-                    Label = Enumerable.Range(0, YTsWidth).Select(x => OffsetX + binwidth * x + binwidth / 2).ToArray();
+                    // Each position is the centre of its column, e.g. OffsetX 10 and width 0.5
+                    // gives 10.25, 10.75, 11.25.
+                    positions = Enumerable.Range(0, columnCount).Select(x => OffsetX + binwidth * x + binwidth / 2).ToArray();
                 }
                 else
                 {
-                    Label = Enumerable.Range(0, YTsWidth).Select(x => RectUnit.xmin + binwidth * x + binwidth / 2).ToArray();
+                    positions = Enumerable.Range(0, columnCount).Select(x => RectUnit.xmin + binwidth * x + binwidth / 2).ToArray();
                 }
 
                 for (int i = 0; i < value.Length; i++)
@@ -715,7 +710,7 @@ namespace ScottPlot.Plottable
                 _HorizontalBarPlot.ValueBase = new double[] { AxisDimensionsY.Min };
                 _HorizontalBarPlot.Values = new double[][] { value };
                 _HorizontalBarPlot.BarWidth = binwidth;
-                _HorizontalBarPlot.Positions = new double[][] { Label };
+                _HorizontalBarPlot.Positions = new double[][] { positions };
 
                 _HorizontalBarPlot.BorderLineWidth = 0;
                 _HorizontalBarPlot.DrawColors = new Color[] { BarPlotColor };
@@ -767,11 +762,11 @@ namespace ScottPlot.Plottable
                     }
                 }
                 // Bar positions are bin centres, e.g. ymin 0 and width 2 gives 1, 3, 5.
-                double[] _Label = Enumerable.Range(0, distance.Length).Select(x => RectUnit.ymin + binwidth * x + binwidth / 2).ToArray();
+                double[] positions = Enumerable.Range(0, distance.Length).Select(x => RectUnit.ymin + binwidth * x + binwidth / 2).ToArray();
                 // The bars run from the X axis minimum, so each count is added to it.
                 _VerticalBarPlot.Values = new double[][] { distance.Select(count => count + AxisDimensionsX.Min).ToArray() };
                 _VerticalBarPlot.BarWidth = binwidth;
-                _VerticalBarPlot.Positions = new double[][] { _Label };
+                _VerticalBarPlot.Positions = new double[][] { positions };
 
                 _VerticalBarPlot.BorderLineWidth = 0;
                 _VerticalBarPlot.DrawColors = new Color[] { BarPlotColor };
