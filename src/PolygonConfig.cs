@@ -95,7 +95,7 @@ namespace ScottPlot.Plottable
                 // not rebuilt, and any change discards manual vertex edits.
                 if (_PolygonEdgeNumber == value) return;
                 _PolygonEdgeNumber = value;
-                ReCalaPoints();
+                RecalculatePoints();
             }
         }
 
@@ -110,7 +110,7 @@ namespace ScottPlot.Plottable
             {
                 if (_PolygonCenter == value) return;
                 _PolygonCenter = value;
-                ReCalaPoints();
+                RecalculatePoints();
             }
         }
 
@@ -124,7 +124,7 @@ namespace ScottPlot.Plottable
             {
                 if (_PolygonRadius == value) return;
                 _PolygonRadius = value;
-                ReCalaPoints();
+                RecalculatePoints();
             }
 
         }
@@ -136,7 +136,7 @@ namespace ScottPlot.Plottable
             {
                 if (_PolygonShape == value) return;
                 _PolygonShape = value;
-                ReCalaPoints();
+                RecalculatePoints();
             }
         }
 
@@ -151,7 +151,7 @@ namespace ScottPlot.Plottable
                 _ReSet=value;
                 if(_ReSet)
                 {
-                    ReCalaPoints();
+                    RecalculatePoints();
                     ReSetCompleted?.Invoke(this, EventArgs.Empty);
                 }
             }
@@ -191,8 +191,8 @@ namespace ScottPlot.Plottable
             switch (PlotBoundary)
             {
                 case Boundary.In: cursor = Cursor.Hand; break;
-                case Boundary.Edge: ; break;
-                case Boundary.Out: ; break;
+                case Boundary.Edge: break;
+                case Boundary.Out: break;
                 case Boundary.Vertex: cursor = Cursor.All; break;
             }
 
@@ -284,7 +284,7 @@ namespace ScottPlot.Plottable
         /// <summary>
         /// Center point need converte to Pixel value
         /// </summary>
-        private void ReCalaPoints()
+        private void RecalculatePoints()
         {
             // The center is converted to pixels so the regular polygon's radius is in pixels; the
             // result is converted back to axis units below.
@@ -297,18 +297,18 @@ namespace ScottPlot.Plottable
                     // axis point (4000, -1000) with a 2000-unit side.
                     float x = PlotDimensions.GetPixelX(4000); float y = PlotDimensions.GetPixelY(-1000);
                     double lineWidth = PlotDimensions.PxPerUnitX * 2000;  
-                    double lineHeighty=PlotDimensions.PxPerUnitY * 2000;    
+                    double lineHeight=PlotDimensions.PxPerUnitY * 2000;    
                     targPoints.Add(new(x,y));
-                    targPoints.Add(new(x+(float)lineWidth/2,y-(float)lineHeighty));
+                    targPoints.Add(new(x+(float)lineWidth/2,y-(float)lineHeight));
                     targPoints.Add(new(x+(float)lineWidth, y));
                     break;
                 case PolygonShapes.Rectangle:
                     float rx = PlotDimensions.GetPixelX(4000); float ry = PlotDimensions.GetPixelY(-1000);
                     double rlineWidth = PlotDimensions.PxPerUnitX * 2000;
-                    double rlineHeighty = PlotDimensions.PxPerUnitY * 2000;
+                    double rlineHeight = PlotDimensions.PxPerUnitY * 2000;
                     targPoints.Add(new(rx, ry));
-                    targPoints.Add(new(rx, ry-(float)rlineHeighty));
-                    targPoints.Add(new(rx+(float)rlineWidth, ry - (float)rlineHeighty));
+                    targPoints.Add(new(rx, ry-(float)rlineHeight));
+                    targPoints.Add(new(rx+(float)rlineWidth, ry - (float)rlineHeight));
                     targPoints.Add(new(rx + (float)rlineWidth, ry));
 
                     break;
@@ -334,8 +334,7 @@ namespace ScottPlot.Plottable
         }
 
         /// <summary>
-        /// <para>fix unclosedPointfs</para>
-        /// <para>Just Tricking</para>
+        /// Merges _Points through Clipper into the closed outlines kept in Polygons.
         /// </summary>
         private void UpdateRenderPoints()
         {
@@ -397,12 +396,12 @@ namespace ScottPlot.Plottable
             for (int i = 0; i < sideCount; i++)
             {
                 double theta = angle * i;
-                PointF _point = new()
+                PointF point = new()
                 {
                     X = (float)(center.X + Math.Round(radius * Math.Cos(theta),2)),
                     Y = (float)(center.Y + Math.Round(radius * Math.Sin(theta),2))
                 };
-                pts.Add(_point);
+                pts.Add(point);
             }
             return pts;
         }
