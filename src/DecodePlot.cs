@@ -141,11 +141,7 @@ namespace ScottPlot.Plottable
             else
             {
                 str = GetHexagonDecodeDataString(decodeData);
-                if (string.IsNullOrEmpty(decodeData.Title))
-                {
-
-                }
-                else
+                if (!string.IsNullOrEmpty(decodeData.Title))
                 {
                     str = decodeData.Title + ":" + str;
                 }
@@ -167,32 +163,24 @@ namespace ScottPlot.Plottable
             bool isFixed = true;
             if (strrec.X < _ClipRectangle.X + 10)
             {
-                var oldValue = strrec.Width;
                 strrec.X = _ClipRectangle.X + 10;
-                strrec.Width = oldValue;
             }
             // With no room above, the callout moves below the box and the pointer flips to its top
             // edge.
             if (strrec.Y < _ClipRectangle.Y + 10)
             {
-                var oldValue = strrec.Height;
                 strrec.Y = decodeData.Rectangle.Bottom + 10;
-                strrec.Height = oldValue;
                 isFixed = false;
             }
             if (strrec.Right > _ClipRectangle.Right - 10)
             {
-                var oldValue = strrec.Width;
-                strrec.X = _ClipRectangle.Right - oldValue - 10;
-                strrec.Width = oldValue;
+                strrec.X = _ClipRectangle.Right - strrec.Width - 10;
             }
             // If the callout then overruns the bottom, it stays below the box with the pointer on
             // its top edge.
             if (strrec.Bottom > _ClipRectangle.Bottom - 10)
             {
-                var oldValue = strrec.Height;
                 strrec.Y = decodeData.Rectangle.Bottom + 10;
-                strrec.Height = oldValue;
                 isFixed = false;
             }
 
@@ -376,10 +364,6 @@ namespace ScottPlot.Plottable
                     // matches.
                     index = Array.FindIndex(decodedata.DecodeDatas, x => x.Equals(_SelectedData));
                 }
-                else
-                {
-
-                }
                 if (index >= 0)
                 {
                     // Draws the callout last so it sits on top of every item in this channel.
@@ -390,9 +374,9 @@ namespace ScottPlot.Plottable
             }
         }
 
-        private void DrawLabel(string lable, PlotDimensions dims, Graphics graphics, double yoffset)
+        private void DrawLabel(string label, PlotDimensions dims, Graphics graphics, double yoffset)
         {
-            if (string.IsNullOrEmpty(lable)) return;
+            if (string.IsNullOrEmpty(label)) return;
             double width = 0;
             // Only the channel at offset 0 has its label shifted right by 120 data units along X.
             // The other channels place it at the left edge.
@@ -401,9 +385,9 @@ namespace ScottPlot.Plottable
                 width = 120;
             }
 
-            var rec = new RectangleF(dims.GetPixelX(dims.XMin + width), dims.GetPixelY(this.YPosition + yoffset) - LabelFont.Height, graphics.MeasureString(lable, LabelFont).Width, LabelFont.Height);
+            var rec = new RectangleF(dims.GetPixelX(dims.XMin + width), dims.GetPixelY(this.YPosition + yoffset) - LabelFont.Height, graphics.MeasureString(label, LabelFont).Width, LabelFont.Height);
 
-            graphics.DrawString(lable, LabelFont, new SolidBrush(LineColor), rec, ScottPlot.Drawing.GDI.StringFormat(HorizontalAlignment.Center, VerticalAlignment.Middle));
+            graphics.DrawString(label, LabelFont, new SolidBrush(LineColor), rec, ScottPlot.Drawing.GDI.StringFormat(HorizontalAlignment.Center, VerticalAlignment.Middle));
 
         }
 
@@ -422,13 +406,13 @@ namespace ScottPlot.Plottable
             else
             {
 
-                var halflengh = graphics.MeasureString(NoDataString, this.Font).Width;
+                var textWidth = graphics.MeasureString(NoDataString, this.Font).Width;
                 // Left end of the text gap. For example, a 500 px line with 80 px text gives a gap
                 // starting 210 px in.
-                point.X = (point.X - startpoint.X - halflengh) / 2 + startpoint.X;
+                point.X = (point.X - startpoint.X - textWidth) / 2 + startpoint.X;
                 graphics.DrawLine(new Pen(LineColor, this.LineWidth), startpoint, point);
 
-                var rec = new RectangleF(point.X, point.Y - Font.Height / 2, halflengh, Font.Height);
+                var rec = new RectangleF(point.X, point.Y - Font.Height / 2, textWidth, Font.Height);
                 graphics.DrawString(NoDataString, Font, new SolidBrush(LineColor), rec, ScottPlot.Drawing.GDI.StringFormat(HorizontalAlignment.Center, VerticalAlignment.Middle));
 
                 startpoint.X = rec.Right;
@@ -453,11 +437,7 @@ namespace ScottPlot.Plottable
             else
             {
                 hexstring = GetHexagonDecodeDataString(hexagon);
-                if (string.IsNullOrEmpty(hexagon.Title))
-                {
-
-                }
-                else
+                if (!string.IsNullOrEmpty(hexagon.Title))
                 {
                     hexstring = hexagon.Title + ":" + hexstring;
                 }
@@ -525,22 +505,11 @@ namespace ScottPlot.Plottable
                 // shown if the value alone still does not fit.
                 if (strwidth >= hexagon.rec.Width)
                 {
-                    if (hexagon.IsInfoPacket)
+                    if (!hexagon.IsInfoPacket && !string.IsNullOrEmpty(hexagon.Title))
                     {
+                        hexstring = GetHexagonDecodeDataString(hexagon);
 
-                    }
-                    else
-                    {
-                        if (string.IsNullOrEmpty(hexagon.Title))
-                        {
-
-                        }
-                        else
-                        {
-                            hexstring = GetHexagonDecodeDataString(hexagon);
-
-                            strwidth = graphics.MeasureString(hexstring, Font).Width;
-                        }
+                        strwidth = graphics.MeasureString(hexstring, Font).Width;
                     }
 
                     if (strwidth >= hexagon.rec.Width)
@@ -615,11 +584,6 @@ namespace ScottPlot.Plottable
             {
                 newdata.AddRange(Enumerable.Repeat<byte>(0, bytecount - data.Length));
             }
-            else
-            {
-
-
-            }
             newdata.AddRange(data);
 
             for (int i = 0; i < bytecount; i++)
@@ -659,11 +623,6 @@ namespace ScottPlot.Plottable
             if (data.Length < bytecount)
             {
                 newdata.AddRange(Enumerable.Repeat<byte>(0, bytecount - data.Length));
-            }
-            else
-            {
-
-
             }
             newdata.AddRange(data);
 
@@ -706,11 +665,6 @@ namespace ScottPlot.Plottable
             {
                 newdata.AddRange(Enumerable.Repeat<byte>(0, bytecount - data.Length));
             }
-            else
-            {
-
-
-            }
             newdata.AddRange(data);
 
             for (int i = 0; i < bytecount; i++)
@@ -747,7 +701,7 @@ namespace ScottPlot.Plottable
             return string.Join(" ", data.Select<byte, string>(x =>
               {
 
-                  switch((int)x)
+                  switch(x)
                   {
                         case (0): return "NUL";
                         case (1): return "SOH";
