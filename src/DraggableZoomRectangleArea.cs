@@ -94,10 +94,10 @@ namespace ScottPlot.Plottable
         {
             // Centres the default 50 by 50 pixel rectangle in the data area. Example: offset 40
             // and data width 600 give edges at 315 and 365.
-            Position1 = plotDimensions.DataOffsetX + Math.Floor((float)(plotDimensions.DataWidth / 2)) - Math.Floor(RectangleArea.Width / 2);
-            Position2 = plotDimensions.DataOffsetX + Math.Floor((float)(plotDimensions.DataWidth / 2)) + Math.Floor(RectangleArea.Width / 2);
-            Position3 = plotDimensions.DataOffsetY + Math.Floor((float)(plotDimensions.DataHeight / 2)) - Math.Floor(RectangleArea.Height / 2);
-            Position4 = plotDimensions.DataOffsetY + Math.Floor((float)(plotDimensions.DataHeight / 2)) + Math.Floor(RectangleArea.Height / 2);
+            Position1 = plotDimensions.DataOffsetX + Math.Floor(plotDimensions.DataWidth / 2) - Math.Floor(RectangleArea.Width / 2);
+            Position2 = plotDimensions.DataOffsetX + Math.Floor(plotDimensions.DataWidth / 2) + Math.Floor(RectangleArea.Width / 2);
+            Position3 = plotDimensions.DataOffsetY + Math.Floor(plotDimensions.DataHeight / 2) - Math.Floor(RectangleArea.Height / 2);
+            Position4 = plotDimensions.DataOffsetY + Math.Floor(plotDimensions.DataHeight / 2) + Math.Floor(RectangleArea.Height / 2);
             // The axes must be stored before GetAreaValue below, which converts through them.
             axisDimensionsX = axisDimensionsx;
             axisDimensionsY = axisDimensionsy;
@@ -318,8 +318,7 @@ namespace ScottPlot.Plottable
             }
 
 
-            if (edgeUnderMouse == Contain.No) return false;
-            else return true;
+            return edgeUnderMouse != Contain.No;
         }
         /// <summary>
         /// records the location where the mouse was pressed down  
@@ -655,14 +654,10 @@ namespace ScottPlot.Plottable
             float maxX = (float)Math.Max(Position1, Position2);
             float minY = (float)Math.Min(Position3, Position4);
             float maxY = (float)Math.Max(Position3, Position4);
-            float left = minX;
-            float right = maxX;
-            float top = minY;
-            float bottom = maxY;
             // apply padding and snap to exact pixels
-            float width = right - left + 1;
-            float height = bottom - top + 1;
-            return new RectangleF(left, top, width, height);
+            float width = maxX - minX + 1;
+            float height = maxY - minY + 1;
+            return new RectangleF(minX, minY, width, height);
         }
         private Rectangle GetClippedRectangle()
         {
@@ -670,16 +665,12 @@ namespace ScottPlot.Plottable
             float maxX = (float)Math.Max(Position1, Position2);
             float minY = (float)Math.Min(Position3, Position4);
             float maxY = (float)Math.Max(Position3, Position4);
-            float left = minX;
-            float right = maxX;
-            float top = minY;
-            float bottom = maxY;
             // apply padding and snap to exact pixels
-            float width = right - left + 1;
-            float height = bottom - top + 1;
+            float width = maxX - minX + 1;
+            float height = maxY - minY + 1;
             // Takes the inclusive width (max - min + 1), insets it by 2 pixels on each side and
             // truncates to int. Example: edges at 100 and 200 give left 102 and width 97.
-            return new Rectangle((int)left + 2, (int)top + 2, (int)width - 4, (int)height - 4);
+            return new Rectangle((int)minX + 2, (int)minY + 2, (int)width - 4, (int)height - 4);
         }
         public void Render(PlotDimensions dims, Graphics gfx, Bitmap bmp, bool lowQuality = false)
         {

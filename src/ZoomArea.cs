@@ -194,7 +194,7 @@ namespace ScottPlot.Plottable
             Position3 = y - height;
             Position4 = y + height;
 
-            var zoomunit = GetAreaValue();
+            GetAreaValue();
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace ScottPlot.Plottable
             Position2 = maxx;
             Position4 = miny;
             Position3 = maxy;
-            var zoomunit = GetAreaValue();
+            GetAreaValue();
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace ScottPlot.Plottable
             Position2 = maxx;
             Position4 = miny;
             Position3 = maxy;
-            var zoomunit = GetAreaValue();
+            GetAreaValue();
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace ScottPlot.Plottable
             Position2 = maxx;
             Position4 = miny;
             Position3 = maxy;
-            var zoomunit = GetAreaValue();
+            GetAreaValue();
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace ScottPlot.Plottable
                 RectangleArea.Width = (float)Math.Abs(maxx - minx);
                 RectangleArea.Height = (float)Math.Abs(maxy - miny);
 
-                var zoomunit = GetAreaValue();
+                GetAreaValue();
                 IsSizeChanged = false;
             }
         }
@@ -420,7 +420,7 @@ namespace ScottPlot.Plottable
                         Position3 = MouseDownPositionY + offsetY;
                         Position4 = MouseDownPositionY + RectangleArea.Height + offsetY;
 
-                        var zoomunit = GetAreaValue();
+                        GetAreaValue();
                     }
                 }
                 else
@@ -440,14 +440,9 @@ namespace ScottPlot.Plottable
             float maxx = (float)Math.Max(Position1, Position2);
             float miny = (float)Math.Min(Position3, Position4);
             float maxy = (float)Math.Max(Position3, Position4);
-            float Left = minx;
-            float Right = maxx;
-            float Top = miny;
-            float Bottom = maxy;
-
-            float width = Right - Left + 1;
-            float height = Bottom - Top + 1;
-            return new RectangleF(Left, Top, width, height);
+            float width = maxx - minx + 1;
+            float height = maxy - miny + 1;
+            return new RectangleF(minx, miny, width, height);
 
         }
 
@@ -457,14 +452,9 @@ namespace ScottPlot.Plottable
             float maxx = (float)Math.Max(Position1, Position2);
             float miny = (float)Math.Min(Position3, Position4);
             float maxy = (float)Math.Max(Position3, Position4);
-            float Left = minx;
-            float Right = maxx;
-            float Top = miny;
-            float Bottom = maxy;
-
-            float width = Right - Left + 1;
-            float height = Bottom - Top + 1;
-            return new Rectangle((int)Left, (int)Top, (int)width, (int)height);
+            float width = maxx - minx + 1;
+            float height = maxy - miny + 1;
+            return new Rectangle((int)minx, (int)miny, (int)width, (int)height);
 
         }
 
@@ -519,7 +509,6 @@ namespace ScottPlot.Plottable
                     }
 
                 }
-                else return;
 
             }
 
