@@ -52,7 +52,7 @@ namespace ScottPlot.Plottable
                 // throws.
                 _InitPositionV = value.Item1.Width;
                 _InitPositionH = value.Item1.Width;
-                UpDateIndicationAreaBmp();
+                UpdateIndicationAreaBmp();
             }
         }
 
@@ -113,8 +113,8 @@ namespace ScottPlot.Plottable
             {
                 _LinePositions = value;
                 UpdateLinePosition(_PlotDimensions);
-                UpDateTextPosition(_PlotDimensions);
-                UpDateIndicationAreaPosition(_PlotDimensions);
+                UpdateTextPosition(_PlotDimensions);
+                UpdateIndicationAreaPosition(_PlotDimensions);
             }
         }
 
@@ -224,7 +224,7 @@ namespace ScottPlot.Plottable
             set
             {
                 _Visiable = value;
-                UpdateLineVisiable(value.Item1);
+                UpdateLineVisible(value.Item1);
                 UpdateTextVisible(value.Item2);
                 UpdateIndicationAreaVisible(value.Item3, value.Item4, value.Item5);//修改所有显示区间的显示状态
             }
@@ -388,8 +388,8 @@ namespace ScottPlot.Plottable
                     ((HLine)this._AxisLineB).Y = LinePositions.Item2;
                 if (_AxisLineC != null)
                 {
-                    ((ScatterPlot)this._AxisLineC).Xs = new double[] { dim.XMin + dim.UnitsPerPxX * this._InitPositionH, dim.XMin + dim.UnitsPerPxX * this._InitPositionH };
-                    ((ScatterPlot)this._AxisLineC).Ys = new double[] { LinePositions.Item1, LinePositions.Item2 };
+                    this._AxisLineC.Xs = new double[] { dim.XMin + dim.UnitsPerPxX * this._InitPositionH, dim.XMin + dim.UnitsPerPxX * this._InitPositionH };
+                    this._AxisLineC.Ys = new double[] { LinePositions.Item1, LinePositions.Item2 };
                 }
             }
             else
@@ -400,22 +400,22 @@ namespace ScottPlot.Plottable
                     ((VLine)this._AxisLineB).X = LinePositions.Item2;
                 if (_AxisLineC != null)
                 {
-                    ((ScatterPlot)this._AxisLineC).Xs = new double[] { LinePositions.Item1, LinePositions.Item2 };
-                    ((ScatterPlot)this._AxisLineC).Ys = new double[] { dim.YMax - dim.UnitsPerPxY * this._InitPositionV, dim.YMax - dim.UnitsPerPxY * this._InitPositionV };
+                    this._AxisLineC.Xs = new double[] { LinePositions.Item1, LinePositions.Item2 };
+                    this._AxisLineC.Ys = new double[] { dim.YMax - dim.UnitsPerPxY * this._InitPositionV, dim.YMax - dim.UnitsPerPxY * this._InitPositionV };
                 }
                 if (_CrossLineA != null)
                 {
-                    ((ScatterPlot)this._CrossLineA).Xs = new double[] { LinePositions.Item1 - dim.UnitsPerPxX * 5, LinePositions.Item1 + dim.UnitsPerPxX * 5 };
-                    ((ScatterPlot)this._CrossLineA).Ys = LinePositions.Item3;
+                    this._CrossLineA.Xs = new double[] { LinePositions.Item1 - dim.UnitsPerPxX * 5, LinePositions.Item1 + dim.UnitsPerPxX * 5 };
+                    this._CrossLineA.Ys = LinePositions.Item3;
                 }
                 if (_CrossLineB != null)
                 {
-                    ((ScatterPlot)this._CrossLineB).Xs = new double[] { LinePositions.Item2 - dim.UnitsPerPxX * 5, LinePositions.Item2 + dim.UnitsPerPxX * 5 };
-                    ((ScatterPlot)this._CrossLineB).Ys = LinePositions.Item4;
+                    this._CrossLineB.Xs = new double[] { LinePositions.Item2 - dim.UnitsPerPxX * 5, LinePositions.Item2 + dim.UnitsPerPxX * 5 };
+                    this._CrossLineB.Ys = LinePositions.Item4;
                 }
             }
         }
-        private void UpdateLineVisiable(bool Visible)
+        private void UpdateLineVisible(bool Visible)
         {
             _AxisLineA.IsVisible = Visible;
             _AxisLineB.IsVisible = Visible;
@@ -521,7 +521,7 @@ namespace ScottPlot.Plottable
         /**
          * 更新文本的位置
          */
-        private void UpDateTextPosition(PlotDimensions dim)
+        private void UpdateTextPosition(PlotDimensions dim)
         {
             this._PlotDimensions = dim;
 
@@ -685,7 +685,7 @@ namespace ScottPlot.Plottable
         /// <summary>
         /// Handles are placed in pixels, so this must use the same dimensions as the current frame.
         /// </summary>
-        private void UpDateIndicationAreaPosition(PlotDimensions dim)
+        private void UpdateIndicationAreaPosition(PlotDimensions dim)
         {
             if (_IsHorizontal)
             {
@@ -712,7 +712,7 @@ namespace ScottPlot.Plottable
         /// <summary>
         /// 更新显示区域的图片
         /// </summary>
-        private void UpDateIndicationAreaBmp()
+        private void UpdateIndicationAreaBmp()
         {
             // Horizontal handles take the UnFull, DownFull, Down and Up images. Vertical handles
             // take the Full, DownFull, Down, Up and UpFull images. A gets Item1 and B gets Item2.
@@ -806,10 +806,10 @@ namespace ScottPlot.Plottable
                     IsContain = true;
                 }
 
-                double AreatopA = Math.Min(_VLIndicationAreaA.Y1, _VLIndicationAreaA.Y2) + _VLIndicationAreaA.Margin.Item2;
-                double AreadownA = Math.Max(_VLIndicationAreaA.Y1, _VLIndicationAreaA.Y2) + _VLIndicationAreaA.Margin.Item2;
-                double AreatopB = Math.Min(_VLIndicationAreaB.Y1, _VLIndicationAreaB.Y2) + _VLIndicationAreaB.Margin.Item2;
-                double AreadownB = Math.Max(_VLIndicationAreaB.Y1, _VLIndicationAreaB.Y2) + _VLIndicationAreaB.Margin.Item2;
+                double AreaMinA = Math.Min(_VLIndicationAreaA.Y1, _VLIndicationAreaA.Y2) + _VLIndicationAreaA.Margin.Item2;
+                double AreaMaxA = Math.Max(_VLIndicationAreaA.Y1, _VLIndicationAreaA.Y2) + _VLIndicationAreaA.Margin.Item2;
+                double AreaMinB = Math.Min(_VLIndicationAreaB.Y1, _VLIndicationAreaB.Y2) + _VLIndicationAreaB.Margin.Item2;
+                double AreaMaxB = Math.Max(_VLIndicationAreaB.Y1, _VLIndicationAreaB.Y2) + _VLIndicationAreaB.Margin.Item2;
 
                 double Min = Math.Min(LimitPosition1, LimitPosition2);
                 double Max = Math.Max(LimitPosition1, LimitPosition2);
@@ -817,8 +817,8 @@ namespace ScottPlot.Plottable
                 // LimitPosition2 across the line, and the handle's own extent shifted by its
                 // margin along the line. The result is stored for OnMouseDown and does not change
                 // the return value.
-                if ((coordinateX < Max && coordinateX > Min && coordinateY < AreadownA && coordinateY > AreatopA) ||
-                    (coordinateX < Max && coordinateX > Min && coordinateY < AreadownB && coordinateY > AreatopB))
+                if ((coordinateX < Max && coordinateX > Min && coordinateY < AreaMaxA && coordinateY > AreaMinA) ||
+                    (coordinateX < Max && coordinateX > Min && coordinateY < AreaMaxB && coordinateY > AreaMinB))
                 {
                     this.edgeUnderMouse = Contain.Yes;
                 }
@@ -836,15 +836,15 @@ namespace ScottPlot.Plottable
                     IsContain = true;
                 }
 
-                double AreatopA = Math.Min(_HTIndicationAreaA.X1, _HTIndicationAreaA.X2) + _HTIndicationAreaA.Margin.Item1;
-                double AreadownA = Math.Max(_HTIndicationAreaA.X1, _HTIndicationAreaA.X2) + _HTIndicationAreaA.Margin.Item1;
-                double AreatopB = Math.Min(_HTIndicationAreaB.X1, _HTIndicationAreaB.X2) + _HTIndicationAreaB.Margin.Item1;
-                double AreadownB = Math.Max(_HTIndicationAreaB.X1, _HTIndicationAreaB.X2) + _HTIndicationAreaB.Margin.Item1;
+                double AreaMinA = Math.Min(_HTIndicationAreaA.X1, _HTIndicationAreaA.X2) + _HTIndicationAreaA.Margin.Item1;
+                double AreaMaxA = Math.Max(_HTIndicationAreaA.X1, _HTIndicationAreaA.X2) + _HTIndicationAreaA.Margin.Item1;
+                double AreaMinB = Math.Min(_HTIndicationAreaB.X1, _HTIndicationAreaB.X2) + _HTIndicationAreaB.Margin.Item1;
+                double AreaMaxB = Math.Max(_HTIndicationAreaB.X1, _HTIndicationAreaB.X2) + _HTIndicationAreaB.Margin.Item1;
 
                 double Min = Math.Min(LimitPosition1, LimitPosition2);
                 double Max = Math.Max(LimitPosition1, LimitPosition2);
-                if ((coordinateX < AreadownA && coordinateX > AreatopA && coordinateY < Max && coordinateY > Min) ||
-                    (coordinateX < AreadownB && coordinateX > AreatopB && coordinateY < Max && coordinateY > Min))
+                if ((coordinateX < AreaMaxA && coordinateX > AreaMinA && coordinateY < Max && coordinateY > Min) ||
+                    (coordinateX < AreaMaxB && coordinateX > AreaMinB && coordinateY < Max && coordinateY > Min))
                 {
                     this.edgeUnderMouse = Contain.Yes;
                 }
@@ -974,16 +974,16 @@ namespace ScottPlot.Plottable
                 // = 5 and B = 2, the gap is -3 and B's range becomes 0..7.
                 if (Visiable.Item5)
                 {
-                    double MaxValue = LinePositions.Item2 - LinePositions.Item1;
-                    if (MaxValue > 0)
+                    double Gap = LinePositions.Item2 - LinePositions.Item1;
+                    if (Gap > 0)
                     {
-                        this._AxisLineB.DragLimitMin = DragLimitMin + MaxValue;
+                        this._AxisLineB.DragLimitMin = DragLimitMin + Gap;
                         this._AxisLineB.DragLimitMax = DragLimitMax;
                     }
                     else
                     {
                         this._AxisLineB.DragLimitMin = DragLimitMin;
-                        this._AxisLineB.DragLimitMax = DragLimitMax + MaxValue;
+                        this._AxisLineB.DragLimitMax = DragLimitMax + Gap;
                     }
                 }
                 else
@@ -1046,8 +1046,8 @@ namespace ScottPlot.Plottable
             // on the next frame. A dragged line is also reset to the value in LinePositions here,
             // so a drag lasts only while LinePositions is kept in step with the line.
             this.UpdateLinePosition(dims);
-            this.UpDateTextPosition(dims);
-            this.UpDateIndicationAreaPosition(dims);
+            this.UpdateTextPosition(dims);
+            this.UpdateIndicationAreaPosition(dims);
         }
 
         public LegendItem[] GetLegendItems()
