@@ -44,13 +44,13 @@ namespace ScottPlot.Plottable
             {
                 // A triangle is placed by its value, not by its index, so every renderable value
                 // is drawn and the clip cuts the triangles out of view.
-                RenderBitmaps(dims, gfx, MinRenderIndex, MaxRenderIndex, brush, penLD, penHD);
+                RenderTriangles(dims, gfx, MinRenderIndex, MaxRenderIndex, brush, penLD, penHD);
             }
         }
 
         // Draws a triangle for every visible sample of each series onto the graphics surface,
         // clipped to the data area.
-        private void RenderBitmaps(PlotDimensions dims, Graphics gfx,
+        private void RenderTriangles(PlotDimensions dims, Graphics gfx,
             int visibleIndex1, int visibleIndex2, Brush brush, Pen penLD, Pen penHD)
         {
 

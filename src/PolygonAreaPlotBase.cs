@@ -101,10 +101,7 @@ public abstract class PolygonAreaPlotBase : IPlottable, IPlotBase, IDraggable
             }
             P1 = P2;
         }
-        if (nCross % 2 == 1)
-            return true;
-        else
-            return false;
+        return nCross % 2 == 1;
     }
 
     public virtual List<PointF> Vertexes { get; set; }

@@ -197,7 +197,7 @@ namespace ScottPlot.Plottable
             }
 
             // Anything other than Out, including Edge, counts as under the mouse.
-            isOn = !(PlotBoundary == Boundary.Out);
+            isOn = PlotBoundary != Boundary.Out;
             return cursor;
         }
 

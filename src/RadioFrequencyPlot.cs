@@ -118,7 +118,6 @@ namespace ScottPlot.Plottable
                 this.RFPlotAverage.Line = value.Average;
                 this.RFPlotMaxHold.Line = value.MaxHold;
                 this.RFPlotMinHold.Line = value.MinHold;
-                return;
             }
         }
 
@@ -133,7 +132,6 @@ namespace ScottPlot.Plottable
                 this.RFPlotAverage.IsVisible = value.Average;
                 this.RFPlotMaxHold.IsVisible = value.MaxHold;
                 this.RFPlotMinHold.IsVisible = value.MinHold;
-                return;
             }
         }
 
@@ -147,7 +145,6 @@ namespace ScottPlot.Plottable
                 this.RFPlotAverage.Color = value.Average;
                 this.RFPlotMaxHold.Color = value.MaxHold;
                 this.RFPlotMinHold.Color = value.MinHold;
-                return;
             }
         }
 
@@ -164,7 +161,6 @@ namespace ScottPlot.Plottable
                 this.RFPlotAverage.YTs = value.Average;
                 this.RFPlotMaxHold.YTs = value.MaxHold;
                 this.RFPlotMinHold.YTs = value.MinHold;
-                return;
             }
         }
 
